@@ -1,0 +1,510 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace SolvoRio.Models.Xplane
+{
+    /// <summary>
+    /// Static registry of every DataRef. A list position is its index, and offsetIndex maps a
+    /// shared-data offset back to that index.
+    /// </summary>
+    public class DataRefCollection
+    {
+        private static List<DataRef> drefCollection = new List<DataRef>(); //use later for index search
+        private static object thisLock = new Object();
+        private static int[] indexOffset = new int[1024]; //usefull for index search of same dataref container.
+        public static int[] offsetIndex = new int[65536];
+        public static int count = 0;
+
+        private static double heading = 0;
+        private static double headingAnt = 0;
+
+        /// <summary>
+        /// Registration order fixes each entry's index, so the index-based calls below depend on
+        /// it. Offsets must stay below 65536, and fewer than 1024 entries may be added. A repeated
+        /// offset replaces the earlier mapping in offsetIndex.
+        /// </summary>
+        public static void Add(
+            string dataref,
+            int offset = 0,
+            float sum = 0F,
+            float mult = 1F,
+            DataRef.types xPlaneType = DataRef.types.typeFloat,
+            DataRef.types PreparType = DataRef.types.typeInteger,
+            int bitIndex = 0
+        )
+        {
+            int index = drefCollection.Count();
+            DataRef dref = new DataRef(index, dataref, offset, sum, mult, xPlaneType, PreparType, bitIndex);
+
+			// These tables are written outside the lock, so Add should finish before other threads
+			// use the lookups.
+			indexOffset[index] = offset;
+			offsetIndex[offset] = index;
+
+			lock (thisLock)
+            {
+                drefCollection.Add(dref);
+            }
+            count++;
+        }
+
+        /// <summary>
+        /// Returns a copy taken under the lock, so callers can iterate while updates continue.
+        /// </summary>
+        public static List<DataRef> getList()
+        {
+            lock (thisLock)
+            {
+                List<DataRef> list = new List<DataRef>(drefCollection);
+                return list;
+            }
+        }
+
+        // write on dataref
+        public static byte[] getXPlanePacketToWrite(int offset, byte[] bytesToWrite)
+        {
+            lock (thisLock)
+            {
+                // An offset that was never registered reads offsetIndex as 0, which resolves to
+                // the first registered entry.
+                DataRef d = drefCollection.ElementAt(offsetIndex[offset]);
+
+                byte[] newValue = d.convertToWriteXplane(bytesToWrite);
+
+                byte[] buffer = d.getXplanePacket();
+
+                if (d.xPlaneType != DataRef.types.typeCommand)
+                {
+                    Array.Copy(newValue, 0, buffer, 5, 4); //copia ate ate 4 elementos de newValue
+                }
+
+                return buffer;
+
+            }
+
+        }
+
+        /// <summary>
+        /// Hand-built packets for controls handled outside the registry. DREF cases put the float
+        /// at 5..8 and the name from byte 9. CMND cases put the name at byte 5 with no value field.
+        /// </summary>
+        public static byte[] getXPlanePacketToWriteExceptions(int offset, byte[] bytesToWrite, int index)
+        {
+            // The 509-byte buffer is zero-filled, so the name that is copied in stays
+            // null-terminated as long as it is shorter than the space left.
+            byte[] xplaneVariableBytes = new byte[256];
+            byte[] buffer = new byte[509];
+
+            #region "Header Packet"
+
+            // Header Packet
+            buffer[0] = 68; //D
+            buffer[1] = 82; //R
+            buffer[2] = 69; //E
+            buffer[3] = 70; //F
+            buffer[4] = 0;
+
+            #endregion
+
+
+            // The bit cases test single bits of bytesToWrite[0] and send 1.0 if the bit is set,
+            // otherwise 0.
+            switch (index)
+            {
+                #region "DataFile Data"
+
+                case 0:
+                    //BEACON LIGHTS ON BIT 1
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/beacon_lights_on");
+                    Array.Copy(BitConverter.GetBytes(((bytesToWrite[0] & 0x02) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
+                    break;
+
+                case 1:
+                    //LANDING LIGHTS BIT 2
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/landing_lights_on");
+                    Array.Copy(BitConverter.GetBytes(((bytesToWrite[0] & 0x04) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
+                    break;
+
+                case 2:
+                    //TAXI LIGHTS BIT 3
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/taxi_light_on");
+                    Array.Copy(BitConverter.GetBytes(((bytesToWrite[0] & 0x08) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
+                    break;
+
+                case 3:
+                    //NAV LIGHntS BIT 0
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/nav_lights_on");
+                    Array.Copy(BitConverter.GetBytes(((bytesToWrite[0] & 0x01) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
+                    break;
+
+                case 4:
+                    //STROBE LIGHTS BIT 4
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/strobe_lights_on");
+                    Array.Copy(BitConverter.GetBytes(((bytesToWrite[0] & 0x10) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
+                    break;
+
+                case 5:
+                    //FLAPS SEEN AS 3 INT TO FLOAT
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/controls/flap_ratio");
+                    // A raw short of 16383 maps to a ratio of 1.0, and 8191 maps to about 0.5.
+                    Array.Copy(BitConverter.GetBytes(BitConverter.ToInt16(bytesToWrite, 0) / 16383.0F), 0, buffer, 5, 4);
+                    break;
+
+                case 6:
+                    //TRIM1 SEEN AS 2 INT TO FLOAT
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/controls/elevator_trim");
+                    // Trims divide by 16373, not 16383, so a raw value of 16373 gives exactly 1.0.
+                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16373.0F)), 0, buffer, 5, 4);
+                    break;
+
+                case 7:
+                    //TRIM2 SEEN AS 2 INT TO FLOAT
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/controls/rudder_trim");
+                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16373.0F)), 0, buffer, 5, 4);
+                    break;
+
+                case 8:
+                    //TRIM3 SEEN AS 2 INT TO FLOAT
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/controls/aileron_trim");
+                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16373.0F)), 0, buffer, 5, 4);
+                    break;
+
+                case 9:
+                    //Commands to HSI
+                    //Range:
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/heading");
+                    buffer[0] = 67; //C
+                    buffer[1] = 77; //M
+                    buffer[2] = 78; //N
+                    buffer[3] = 68; //D
+                    buffer[4] = 0;
+                    Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
+                    return buffer;
+
+                case 10:
+                    //Mode:
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/NAV");
+                    buffer[0] = 67; //C
+                    buffer[1] = 77; //M
+                    buffer[2] = 78; //N
+                    buffer[3] = 68; //D
+                    buffer[4] = 0;
+                    Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
+                    return buffer;
+
+                case 11:
+                    //Heading:
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/approach");
+                    buffer[0] = 67; //C
+                    buffer[1] = 77; //M
+                    buffer[2] = 78; //N
+                    buffer[3] = 68; //D
+                    buffer[4] = 0;
+                    Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
+                    return buffer;
+                #endregion
+
+                #region "RadioPanel"
+
+                case 12:
+                    //COM1 - RADIO_TX_COM1 1 BIT // TICK 75Hz
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_selection_com1");
+                    // COM1 is selected when bit 0x80 is set, or when bits 0x40 and 0x20 are both
+                    // set. COM2 below mirrors this rule.
+                    Array.Copy(BitConverter.GetBytes(
+                        (((bytesToWrite[0] & 0x80) > 0) ||
+                        ((bytesToWrite[0] & 0x40) > 0 && ((bytesToWrite[0] & 0x20) > 0))) ? 1.0F : 0),
+                        0, buffer, 5, 4);
+                    break;
+
+                case 13:
+                    //COM2 - RADIO_TX_COM1 1 BIT // TICK 75Hz
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_selection_com2");
+                    Array.Copy(BitConverter.GetBytes(
+                        (((bytesToWrite[0] & 0x40) > 0) ||
+                        ((bytesToWrite[0] & 0x80) > 0 && ((bytesToWrite[0] & 0x20) > 0))) ? 1.0F : 0),
+                        0, buffer, 5, 4);
+                    break;
+
+                // The 0 case returns a DREF header with no name and a zero value.
+                case 14:
+                    //PAN - MIC_CB_INT 1 BIT // TICK 75Hz
+                    break;
+
+                case 15:
+                    //VOR1 - RADIO_TX_VOR1 1 BIT // TICK 75Hz
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_selection_nav1");
+                    Array.Copy(BitConverter.GetBytes(
+                        ((bytesToWrite[0] & 0x10) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
+                    break;
+
+                case 16:
+                    //VOR2 - RADIO_TX_VOR2 1 BIT // TICK 75Hz
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_selection_nav2");
+                    Array.Copy(BitConverter.GetBytes(
+                        ((bytesToWrite[0] & 0x08) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
+                    break;
+
+                case 17:
+                    //MAR - RADIO_TX_MARKER 1 BIT // TICK 75Hz
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_marker_enabled");
+                    Array.Copy(BitConverter.GetBytes(
+                        ((bytesToWrite[0] & 0x04) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
+                    break;
+
+                case 18:
+                    //ILS - RADIO_TX_DME 1 BIT // TICK 75Hz
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_dme_enabled");
+                    Array.Copy(BitConverter.GetBytes(
+                        ((bytesToWrite[0] & 0x02) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
+                    break;
+
+                case 19:
+                    //ADF - RADIO_TX_ADF 1 BIT // TICK 75Hz
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_selection_adf1");
+                    Array.Copy(BitConverter.GetBytes(
+                        ((bytesToWrite[0] & 0x01) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
+                    break;
+
+                #endregion
+
+                #region "Potenciometers"
+
+                case 20:
+                    //Padrão -> heading & 360 (eixo)
+                    heading = BitConverter.ToDouble(bytesToWrite, 0);
+                    // headingAnt is a static shared by all callers, so calls from more than one
+                    // source interleave their history.
+                    if (heading > headingAnt) {
+                        xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/instruments/DG_sync_up");
+                    }
+                    else{
+                        xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/instruments/DG_sync_down");
+                    }
+                    headingAnt = heading;
+                    buffer[0] = 67; //C
+                    buffer[1] = 77; //M
+                    buffer[2] = 78; //N
+                    buffer[3] = 68; //D
+                    buffer[4] = 0;
+                    Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
+                    return buffer;
+
+                case 21:
+                    //TRIM4
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/electrical/cross_tie");
+                    // The raw byte is sent as its float value, so 1 becomes 1.0F.
+                    Array.Copy(BitConverter.GetBytes(((float)bytesToWrite[0])), 0, buffer, 5, 4);
+                    break;
+
+                case 22:
+                    //TRIM5
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/avionics_on");
+                    Array.Copy(BitConverter.GetBytes(((float)bytesToWrite[0])), 0, buffer, 5, 4);
+                    break;
+
+
+                case 23:
+                    //Padrão Push-Button -> altitude_arm
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/altitude_arm");
+                    buffer[0] = 67; //C
+                    buffer[1] = 77; //M
+                    buffer[2] = 78; //N
+                    buffer[3] = 68; //D
+                    buffer[4] = 0;
+                    Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
+                    return buffer;
+                    
+                case 24:
+                    //Padrão Push-Button e Push-Really -> ALT & VS
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/alt_vs");
+                    buffer[0] = 67; //C
+                    buffer[1] = 77; //M
+                    buffer[2] = 78; //N
+                    buffer[3] = 68; //D
+                    buffer[4] = 0;
+                    Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
+                    return buffer;
+
+                case 25:
+                    //Padrão Push-Button e Push-Really -> AP
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/altitude_hold");
+                    buffer[0] = 67; //C
+                    buffer[1] = 77; //M
+                    buffer[2] = 78; //N
+                    buffer[3] = 68; //D
+                    buffer[4] = 0;
+                    Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
+                    return buffer;
+
+                case 26:
+                    //Padrão Push-Button -> Avionics c90
+                    xplaneVariableBytes = Encoding.ASCII.GetBytes("laminar/c90/avionics/switch/EFIS_power");
+                    buffer[0] = 67; //C
+                    buffer[1] = 77; //M
+                    buffer[2] = 78; //N
+                    buffer[3] = 68; //D
+                    buffer[4] = 0;
+                    Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
+                    return buffer;
+
+                // An unknown index sends the DREF header with an empty name and a zero value.
+                default:
+                    break;
+                #endregion
+            }
+
+            // XPlane variable
+            Array.Copy(xplaneVariableBytes, 0, buffer, 9, xplaneVariableBytes.Length);
+            return buffer;
+
+        }
+
+        /// <summary>
+        /// Builds a CMND packet with the command name at byte 5. Names of 504 bytes or more
+        /// overflow the buffer and throw.
+        /// </summary>
+        public static byte[] createCMND(string command)
+        {
+            byte[] xplaneVariableBytes = new byte[256];
+            byte[] buffer = new byte[509];
+
+            xplaneVariableBytes = Encoding.ASCII.GetBytes(command);
+
+            buffer[0] = 67; //C
+            buffer[1] = 77; //M
+            buffer[2] = 78; //N
+            buffer[3] = 68; //D
+            buffer[4] = 0;
+            Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
+
+            return buffer;
+        }
+
+        /// <summary>
+        /// Sends only the first byte of bytesToWrite, converted to a float (3 becomes 3.0F).
+        /// </summary>
+        public static byte[] createDREF(string dref, byte[] bytesToWrite)
+        {
+            byte[] xplaneVariableBytes = new byte[256];
+            byte[] buffer = new byte[509];
+
+            xplaneVariableBytes = Encoding.ASCII.GetBytes(dref);
+
+            // Header Packet
+            buffer[0] = 68; //D
+            buffer[1] = 82; //R
+            buffer[2] = 69; //E
+            buffer[3] = 70; //F
+            buffer[4] = 0;
+
+            // XPlane variable
+            Array.Copy(xplaneVariableBytes, 0, buffer, 9, xplaneVariableBytes.Length);
+
+            Array.Copy(BitConverter.GetBytes(((float)bytesToWrite[0]) ), 0, buffer, 5, 4);
+            return buffer;
+        }
+
+        /// <summary>
+        /// Sends the 4 bytes as a float exactly as given, so bytesToWrite needs at least 4 bytes.
+        /// </summary>
+        public static byte[] createDREFFull(string dref, byte[] bytesToWrite)
+        {
+            byte[] xplaneVariableBytes = new byte[256];
+            byte[] buffer = new byte[509];
+
+            xplaneVariableBytes = Encoding.ASCII.GetBytes(dref);
+
+            // Header Packet
+            buffer[0] = 68; //D
+            buffer[1] = 82; //R
+            buffer[2] = 69; //E
+            buffer[3] = 70; //F
+            buffer[4] = 0;
+
+            // XPlane variable
+            Array.Copy(xplaneVariableBytes, 0, buffer, 9, xplaneVariableBytes.Length);
+
+            Array.Copy(BitConverter.GetBytes(BitConverter.ToSingle(bytesToWrite, 0)), 0, buffer, 5, 4);
+            return buffer;
+        }
+
+        // update values received from XPlane
+        public static void updateValue(int index, float value)
+        {
+            lock (thisLock)
+            {
+                // Entries marked typeSpecial keep their previous currentValue.
+                if (drefCollection.ElementAt(index).PreparType == DataRef.types.typeSpecial)
+                {
+                    // special datarefs are not stored directly
+                }
+                else {
+                    drefCollection.ElementAt(index).currentValue = value;
+                }
+            }
+        }
+
+        public static void updateSpecials() {
+        }
+
+        public static void updateValue(int index, int value)
+        {
+            lock (thisLock)
+            {
+                drefCollection.ElementAt(index).currentValueInt = value;
+            }
+        }
+
+        /// <summary>
+        /// The switch is on xPlaneType, so a type not listed is ignored. Strings decode the whole
+        /// array and ignore offset.
+        /// </summary>
+        public static void updateValue(int index, byte[] value, int offset)
+        {
+            lock (thisLock)
+            {
+                if (drefCollection.ElementAt(index) != null)
+                {
+                    switch (drefCollection.ElementAt(index).xPlaneType)
+                    {
+                        case DataRef.types.typeString:
+                            drefCollection.ElementAt(index).currentString = Encoding.ASCII.GetString(value);
+                            break;
+                        case DataRef.types.typeInteger:
+                            drefCollection.ElementAt(index).currentValueInt =
+                                BitConverter.ToInt32(value, offset);
+                            break;
+                        case DataRef.types.typeFloat:
+                            drefCollection.ElementAt(index).currentValue =
+                                BitConverter.ToSingle(value, offset);
+                            break;
+                    }
+
+                }
+            }
+        }
+
+        public static float getValueByIndex(int index)
+        {
+            lock (thisLock)
+            {
+                return drefCollection.ElementAt(index).currentValue;
+            }
+        }
+
+
+        /// <summary>
+        /// An unregistered offset resolves to the first entry, as in the write path.
+        /// </summary>
+        public static float getValueByOffset(int offset)
+        {
+            lock (thisLock)
+            {
+                return drefCollection.ElementAt(offsetIndex[offset]).currentValue;
+            }
+        }
+    }
+}
