@@ -29,16 +29,12 @@ namespace SolvoRio
             if (padding != 0)
                 PeltaFen.padding = padding - 1;
             else
-                padding = 0;
+                PeltaFen.padding = 0;
             initialized = true;
         }
         public static void reset()
         {
             PeltaFenRegistry = new byte[PeltaFenRegistry.Length];
-            if (padding != 0)
-                padding--;
-            else
-                padding = 0;
             
             initialized = true;
         }
@@ -178,7 +174,13 @@ namespace SolvoRio
         {
             lock (thisLock)
             {
-
+                if (initialized)
+                {
+                    if (data)
+                        PeltaFenRegistry[offset + padding] |= (byte)(1 << offsetbit);
+                    else
+                        PeltaFenRegistry[offset + padding] &= (byte)~(1 << offsetbit);
+                }
             }
         }
 

@@ -2,7 +2,7 @@ using System;
 using SolvoRio.Models.VellaFen;
 using SolvoRio.Models.General;
 using System.Timers;
-using SolvoRio.Models.General.Cockpit;
+using static SolvoRio.Models.General.Cockpit;
 
 namespace SolvoRio.Models.VellaFen
 {

@@ -29,8 +29,8 @@ namespace SolvoRio.Models.VellaFen
 		/// Only reads raw values; update must run afterwards to move the needles.
 		/// </summary>
 		public static void updateValues() {
-			VellaFen.PeltaFen.Read(fuelRightOffset, ref fuelRightResult);
-            VellaFen.PeltaFen.Read(battOffset, ref battResult);
+			PeltaFen.Read(fuelRightOffset, ref fuelRightResult);
+            PeltaFen.Read(battOffset, ref battResult);
 		}
 
 		public static void update(){

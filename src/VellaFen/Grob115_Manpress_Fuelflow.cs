@@ -41,9 +41,9 @@ namespace SolvoRio.Models.VellaFen
         public static bool loaded = false;
 
 		public static void updateValues() {
-            VellaFen.PeltaFen.Read(manifoldPressOffset, ref manifoldPressResult);
-            VellaFen.PeltaFen.Read(fuelFlowOffset, ref fuelFlowResult);
-            VellaFen.PeltaFen.Read(engineCombustionOffset, ref engineCombustionResult);
+            PeltaFen.Read(manifoldPressOffset, ref manifoldPressResult);
+            PeltaFen.Read(fuelFlowOffset, ref fuelFlowResult);
+            PeltaFen.Read(engineCombustionOffset, ref engineCombustionResult);
 		}
 
 		public static void update(){

@@ -86,18 +86,18 @@ namespace SolvoRio.Models.VellaFen
         public static bool batt = false;
 
         public static void updateValues() {
-			VellaFen.PeltaFen.Read(liniaOffset, ref liniaResult);
-			VellaFen.PeltaFen.Read(gsOffset, ref gsResult);
-			VellaFen.PeltaFen.Read(ftOffset, ref ftResult);
-			VellaFen.PeltaFen.Read(navFlagOffset, ref navFlagResult);
-			VellaFen.PeltaFen.Read(gpshsiOffset, ref gpshsiResult);
-			VellaFen.PeltaFen.Read(apHeadingOffset, ref apHeadingResult);
-			VellaFen.PeltaFen.Read(obsOffset, ref obsResult);
-			VellaFen.PeltaFen.Read(headingOffset, ref headingResult);
-			VellaFen.PeltaFen.Read(groundSpeedOffset, ref groundSpeedResult);
-            VellaFen.PeltaFen.Read(vor1Offset, ref vor1Result);
-            VellaFen.PeltaFen.Read(vor2BattOffset, ref vor2BattResult);
-            VellaFen.PeltaFen.Read(vor2AvionicsOffset, ref vor2AvionicsResult);
+			PeltaFen.Read(liniaOffset, ref liniaResult);
+			PeltaFen.Read(gsOffset, ref gsResult);
+			PeltaFen.Read(ftOffset, ref ftResult);
+			PeltaFen.Read(navFlagOffset, ref navFlagResult);
+			PeltaFen.Read(gpshsiOffset, ref gpshsiResult);
+			PeltaFen.Read(apHeadingOffset, ref apHeadingResult);
+			PeltaFen.Read(obsOffset, ref obsResult);
+			PeltaFen.Read(headingOffset, ref headingResult);
+			PeltaFen.Read(groundSpeedOffset, ref groundSpeedResult);
+            PeltaFen.Read(vor1Offset, ref vor1Result);
+            PeltaFen.Read(vor2BattOffset, ref vor2BattResult);
+            PeltaFen.Read(vor2AvionicsOffset, ref vor2AvionicsResult);
         }
 
 		public static void update(){

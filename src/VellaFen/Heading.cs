@@ -31,8 +31,8 @@ namespace SolvoRio.Models.VellaFen
 		public static bool loaded = false;
 
 		public static void updateValues() {
-			VellaFen.PeltaFen.Read(headingBrujolaOffset, ref headingBrujolaResult);
-			VellaFen.PeltaFen.Read(headingIndicatorOffset, ref headingIndicatorResult);
+			PeltaFen.Read(headingBrujolaOffset, ref headingBrujolaResult);
+			PeltaFen.Read(headingIndicatorOffset, ref headingIndicatorResult);
 		}
 
 		public static void update(){

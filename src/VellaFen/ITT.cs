@@ -32,8 +32,8 @@ namespace SolvoRio.Models.VellaFen
 
         public static void updateValues()
         {
-            PeltaFen.Read(ittOffset1, out ittResult1);
-            PeltaFen.Read(ittOffset2, out ittResult2);
+            PeltaFen.Read(ittOffset1, ref ittResult1);
+            PeltaFen.Read(ittOffset2, ref ittResult2);
         }
 
         public static void update()

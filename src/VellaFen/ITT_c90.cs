@@ -26,8 +26,8 @@ namespace SolvoRio.Models.VellaFen
 		public static bool loaded = false;
 
 		public static void updateValues() {
-			VellaFen.PeltaFen.Read(ittOffset1, ref ittResult1);
-			VellaFen.PeltaFen.Read(ittOffset2, ref ittResult2);
+			PeltaFen.Read(ittOffset1, ref ittResult1);
+			PeltaFen.Read(ittOffset2, ref ittResult2);
 		}
 
 		public static void update(){

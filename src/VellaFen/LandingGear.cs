@@ -24,9 +24,9 @@ namespace SolvoRio.Models.VellaFen
 		public static bool loaded = false;
 
 		public static void updateValues() {
-			VellaFen.PeltaFen.Read(lgNoseOffset, ref lgNoseResult);
-			VellaFen.PeltaFen.Read(lgLeftOffset, ref lgLeftResult);
-			VellaFen.PeltaFen.Read(lgRightOffset, ref lgRightResult);
+			PeltaFen.Read(lgNoseOffset, ref lgNoseResult);
+			PeltaFen.Read(lgLeftOffset, ref lgLeftResult);
+			PeltaFen.Read(lgRightOffset, ref lgRightResult);
 		}
 
 		public static void update(){

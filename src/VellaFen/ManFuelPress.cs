@@ -1,5 +1,5 @@
 using SolvoRio.Models.General;
-using SolvoRio.Models.General.Cockpit;
+using static SolvoRio.Models.General.Cockpit;
 using System;
 
 namespace SolvoRio.Models.VellaFen

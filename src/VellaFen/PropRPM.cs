@@ -78,17 +78,17 @@ namespace SolvoRio.Models.VellaFen
         public static bool loaded = false;
         public static void updateValues()
         {
-            PeltaFen.Read(PropRPMOffset1, out PropRPMResult1);
-            PeltaFen.Read(PropRPMOffset2, out PropRPMResult2);
+            PeltaFen.Read(PropRPMOffset1, ref PropRPMResult1);
+            PeltaFen.Read(PropRPMOffset2, ref PropRPMResult2);
 
-            PeltaFen.Read(RPMOffset1, out RPMResult1);
-            PeltaFen.Read(RPMOffset2, out RPMResult2);
+            PeltaFen.Read(RPMOffset1, ref RPMResult1);
+            PeltaFen.Read(RPMOffset2, ref RPMResult2);
 
-            PeltaFen.Read(tachometerOffset, out tachometerResult);
-            PeltaFen.Read(tachometerOffset2, out tachometerResult2);
+            PeltaFen.Read(tachometerOffset, ref tachometerResult);
+            PeltaFen.Read(tachometerOffset2, ref tachometerResult2);
 
-            PeltaFen.Read(RPMN1Offset1, out RPMN1Result1);
-            PeltaFen.Read(RPMN1Offset2, out RPMN1Result2);
+            PeltaFen.Read(RPMN1Offset1, ref RPMN1Result1);
+            PeltaFen.Read(RPMN1Offset2, ref RPMN1Result2);
         }
 
         public static void update()

@@ -59,13 +59,13 @@ namespace SolvoRio.Models.VellaFen
         public static void updateValues()
         {
 
-            PeltaFen.Read(tachometerOffset, out tachometerResult);
-            PeltaFen.Read(tachometerOffset2, out tachometerResult2);
+            PeltaFen.Read(tachometerOffset, ref tachometerResult);
+            PeltaFen.Read(tachometerOffset2, ref tachometerResult2);
 
 
-            PeltaFen.Read(magnetosOffset, out magnetosResult);
-            PeltaFen.Read(altimeterOffset, out altimeterResult);
-            PeltaFen.Read(mixtureOffset, out mixtureResult);
+            PeltaFen.Read(magnetosOffset, ref magnetosResult);
+            PeltaFen.Read(altimeterOffset, ref altimeterResult);
+            PeltaFen.Read(mixtureOffset, ref mixtureResult);
 
         }
 

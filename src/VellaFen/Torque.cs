@@ -30,8 +30,8 @@ namespace SolvoRio.Models.VellaFen
 
         public static void updateValues()
         {
-            PeltaFen.Read(torqueOffset1, out torqueResult1);
-            PeltaFen.Read(torqueOffset2, out torqueResult2);
+            PeltaFen.Read(torqueOffset1, ref torqueResult1);
+            PeltaFen.Read(torqueOffset2, ref torqueResult2);
         }
 
         public static void update()

@@ -22,7 +22,7 @@ namespace SolvoRio.Models.VellaFen
 
         public static void updateValues()
         {
-            PeltaFen.Read(turboOffset, out turboResult);
+            PeltaFen.Read(turboOffset, ref turboResult);
         }
 
         public static void update()

@@ -36,10 +36,10 @@ namespace SolvoRio.Models.VellaFen
         public static void updateValues()
         {
 
-            PeltaFen.Read(tcAvioOffset, out tcAvioResult);
-            PeltaFen.Read(tcPilotaOffset, out tcPilotaResult);
+            PeltaFen.Read(tcAvioOffset, ref tcAvioResult);
+            PeltaFen.Read(tcPilotaOffset, ref tcPilotaResult);
 
-            PeltaFen.Read(battOffset, out battResult);
+            PeltaFen.Read(battOffset, ref battResult);
         }
 
         public static void update()

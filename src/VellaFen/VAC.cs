@@ -29,7 +29,7 @@ namespace SolvoRio.Models.VellaFen
         public static void updateValues()
         {
 
-            PeltaFen.Read(vacOffset, out vacResult);
+            PeltaFen.Read(vacOffset, ref vacResult);
 
         }
 

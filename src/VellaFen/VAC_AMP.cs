@@ -61,20 +61,20 @@ namespace SolvoRio.Models.VellaFen
         public static void updateValues()
         {
 
-            PeltaFen.Read(vacOffset, out vacResult);
-            PeltaFen.Read(ampOffset, out ampResult);
+            PeltaFen.Read(vacOffset, ref vacResult);
+            PeltaFen.Read(ampOffset, ref ampResult);
 
-            PeltaFen.Read(lightsOffset, out lightsResult);
-            PeltaFen.Read(engineCombustionOffset, out engineCombustionResult);
-            PeltaFen.Read(alternatorOffset, out alternatorResult);
-            PeltaFen.Read(pitotHeatOffset, out pitotHeatResult);
-            PeltaFen.Read(fuelPumpOffset, out fuelPumpResult);
+            PeltaFen.Read(lightsOffset, ref lightsResult);
+            PeltaFen.Read(engineCombustionOffset, ref engineCombustionResult);
+            PeltaFen.Read(alternatorOffset, ref alternatorResult);
+            PeltaFen.Read(pitotHeatOffset, ref pitotHeatResult);
+            PeltaFen.Read(fuelPumpOffset, ref fuelPumpResult);
 
-            PeltaFen.Read(magnetosOffset, out magnetosResult);
+            PeltaFen.Read(magnetosOffset, ref magnetosResult);
 
-            PeltaFen.Read(battOffset, out battResult);
+            PeltaFen.Read(battOffset, ref battResult);
 
-            PeltaFen.Read(combustionOffset, out combustionResult);
+            PeltaFen.Read(combustionOffset, ref combustionResult);
 
 
             // The lights word is split into bits on each read.

@@ -68,12 +68,12 @@ namespace SolvoRio.Models.VellaFen
         public static void updateValues()
         {
 
-            PeltaFen.Read(vor1AvionicsOffset, out vor1AvionicsResult);
-            PeltaFen.Read(vor1CourseOffset, out vor1CourseResult);
-            PeltaFen.Read(vor1FtOffset, out vor1FtResult);
-            PeltaFen.Read(vor1GdiOffset, out vor1GdiResult);
-            PeltaFen.Read(vor1ObsOffset, out vor1ObsResult);
-            PeltaFen.Read(vor1BattOffset, out vor1BattResult);
+            PeltaFen.Read(vor1AvionicsOffset, ref vor1AvionicsResult);
+            PeltaFen.Read(vor1CourseOffset, ref vor1CourseResult);
+            PeltaFen.Read(vor1FtOffset, ref vor1FtResult);
+            PeltaFen.Read(vor1GdiOffset, ref vor1GdiResult);
+            PeltaFen.Read(vor1ObsOffset, ref vor1ObsResult);
+            PeltaFen.Read(vor1BattOffset, ref vor1BattResult);
 
         }
 

@@ -56,11 +56,11 @@ namespace SolvoRio.Models.VellaFen
         public static void updateValues()
         {
 
-            PeltaFen.Read(vor2AvionicsOffset, out vor2AvionicsResult);
-            PeltaFen.Read(vor2CourseOffset, out vor2CourseResult);
-            PeltaFen.Read(vor2FtOffset, out vor2FtResult);
-            PeltaFen.Read(vor2ObsOffset, out vor2ObsResult);
-            PeltaFen.Read(vor2BattOffset, out vor2BattResult);
+            PeltaFen.Read(vor2AvionicsOffset, ref vor2AvionicsResult);
+            PeltaFen.Read(vor2CourseOffset, ref vor2CourseResult);
+            PeltaFen.Read(vor2FtOffset, ref vor2FtResult);
+            PeltaFen.Read(vor2ObsOffset, ref vor2ObsResult);
+            PeltaFen.Read(vor2BattOffset, ref vor2BattResult);
 
         }
 
