@@ -54,7 +54,7 @@ namespace SolvoRio.Network
                 fsuipcVarPacket.populate(datePack[1]);
 
                 /* Write data package to PeltaFen */
-                PeltaFen.Write(int.Parse(fsuipcVarPacket.offset), fsuipcVarPacket.resultShort);
+                PeltaFen.Write(fsuipcVarPacket.getOffset(), fsuipcVarPacket.resultShort);
             }
             catch(Exception e)
             { }
