@@ -19,6 +19,7 @@ namespace SolvoRio.LicenseService
         public static string expireDate = "";
         private static string sMsg = "";
         private static RSAEncryption myRsa = new RSAEncryption();
+        public static string licenseServer = "http://203.0.113.10:5005/";
 
         /// <summary>
         /// Check valid license.
@@ -39,7 +40,7 @@ namespace SolvoRio.LicenseService
             }
 
             RSAEncryption rsa = new RSAEncryption();
-            rsa.LoadPublicFromString(privKey);
+            rsa.LoadPublicFromString(pubKey);
             byte[] raw = Convert.FromBase64String(rawLicense);
             byte[] enc = null;
 
@@ -93,7 +94,7 @@ namespace SolvoRio.LicenseService
                 using (WebClient client = new WebClient())
                 {
                     client.Headers.Add("user-agent", "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2; .NET CLR 1.0.3705;)");
-                    Stream stream = client.OpenRead("http://203.0.113.10:5005/");
+                    Stream stream = client.OpenRead(licenseServer);
                     StreamReader reader = new StreamReader(stream);
                     msg = reader.ReadToEnd();
                 }
