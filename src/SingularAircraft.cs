@@ -14,8 +14,7 @@ namespace SolvoRio.Models
         }
 
         /// <summary>
-        /// Refreshes every instrument once. HydLevel is refreshed twice per pass, so any side
-        /// effect of its update runs twice.
+        /// Refreshes every instrument once.
         /// </summary>
         public void updateAll()
         {
@@ -35,7 +34,6 @@ namespace SolvoRio.Models
             HydLevel.update();
             HydPump1.update();
             HydPump2.update();
-            HydLevel.update();
             HydraulicPressure.update();
             HydraulicTemperature.update();
             IndicatorCautions.update();

@@ -28,10 +28,9 @@ namespace SolvoRio.Models.SingularAircraftInstruments
 
         public static void save()
         {
-            // Negative values are written as 0. The byte cast drops the fractional part, and it
-            // does not apply the inverse of the read scale.
-            LeftAux = (byte)((LeftValue < 0) ? 0 : LeftValue); // trinca ternária
-            RightAux = (byte)((RightValue < 0) ? 0 : RightValue);
+            // The inverse of the read scale gives the raw value back; values below 17 are written as 0.
+            LeftAux = (byte)((LeftValue < 17) ? 0 : (LeftValue - 17) / 0.25m); // trinca ternária
+            RightAux = (byte)((RightValue < 17) ? 0 : (RightValue - 17) / 0.25m);
 
             PeltaFen.Write(offsetLeft, LeftAux);
             PeltaFen.Write(offsetRight, RightAux);
