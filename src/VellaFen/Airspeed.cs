@@ -226,7 +226,7 @@ namespace SolvoRio.Models.VellaFen
             }
 
             // Airspeed of exactly 135, or between 261 and 262 inclusive, matches no branch, and
-            // the target keeps its previous value. At 260 the target is 165 + 125 * 1.8 = 390.
+            // the target keeps its previous value. At 260 the target is 165 + 125 * 1.3 = 327.5.
             if (airspeed < 41)
             {
                 angleObjectiuBaron58Agulla1 = (float)(airspeed * 0.6f);
@@ -237,7 +237,7 @@ namespace SolvoRio.Models.VellaFen
             }
             else if (airspeed > 135 && airspeed < 261)
             {
-                angleObjectiuBaron58Agulla1 = (float)(165 + (airspeed - 135) * 1.8f);
+                angleObjectiuBaron58Agulla1 = (float)(165 + (airspeed - 135) * 1.3f);
             }
             else if (airspeed > 261)
             {
@@ -311,10 +311,8 @@ namespace SolvoRio.Models.VellaFen
             difGrob115 = angleObjectiuGrob115 - angleActualGrob115;
             angleActualGrob115 = angleActualGrob115 + difGrob115 / 8;
 
-            // This reuses the Mooney difference field. That is safe only because the Mooney angle
-            // was already updated above.
-            difMooneyAgulla1 = angleObjectiuKA350Agulla1 - angleActualKA350Agulla1;
-            angleActualKA350Agulla1 = angleActualKA350Agulla1 + difMooneyAgulla1 / 8;
+            difKA350Agulla1 = angleObjectiuKA350Agulla1 - angleActualKA350Agulla1;
+            angleActualKA350Agulla1 = angleActualKA350Agulla1 + difKA350Agulla1 / 8;
 
             // Radian copies are refreshed after every step. The face at line 625 has none.
             angleActualMooneyAgulla1Rad = MathHelper.ToRadians(angleActualMooneyAgulla1);

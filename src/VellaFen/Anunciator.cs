@@ -436,6 +436,7 @@ namespace SolvoRio.Models.VellaFen
                         timer6.Interval = 1000;
                         timer6.Enabled = true;
                         estatVolts = 1;
+                        intermitentVolts = 0;
                         Volts = Estats.on;
                     }
                 }
@@ -558,8 +559,6 @@ namespace SolvoRio.Models.VellaFen
             }
             else
             {
-                // PitotHeat is not cleared here, so it keeps its last value while the battery is
-                // off.
                 Bateria = Estats.off;
                 FuelL = Estats.off;
                 FuelR = Estats.off;
@@ -593,6 +592,7 @@ namespace SolvoRio.Models.VellaFen
                 WingDeIce = Estats.off;
                 LEngAntiIce = Estats.off;
                 REngAntiIce = Estats.off;
+                PitotHeat = Estats.off;
             }
             easing();
             // Cleared so the next update waits for a fresh read.
@@ -704,8 +704,7 @@ namespace SolvoRio.Models.VellaFen
             }
         }
         /// <summary>
-        /// There is no delay state here. intermitentVolts is reset only on latch, so a sequence cut
-        /// short by voltage recovering carries its count into the next one.
+        /// There is no delay state here. intermitentVolts starts from zero with each sequence.
         /// </summary>
         private static void timer6_Tick(object sender, EventArgs e)
         {

@@ -105,6 +105,7 @@ namespace SolvoRio.Models.VellaFen
             // The gauge counts as powered only when both the battery and the avionics values read
             // exactly 1. Any other value means off.
             batt = (vor2BattResult == 1) && (vor2AvionicsResult == 1);
+            flightDirectorActive = (flightDirectorActiveResult == 1);
 
             // Pitch is clamped to ±30 before it is turned into an offset, so the horizon
             // displacement can never exceed 30 units in any direction.
@@ -116,7 +117,7 @@ namespace SolvoRio.Models.VellaFen
             posicioYObjectiu = Math.Cos(angleObjectiu) * posicioPitch;
             // Digital
             posicioPitchDigitalObjectiu = pitchResult;
-            posicioPitchFDDigitalObjectiu = pitchResult;
+            posicioPitchFDDigitalObjectiu = pitchFDResult;
             // Flight director
             FDposicioPitch = pitchResult - pitchFDResult;
             FDposicioPitch = FDposicioPitch > 50 ? 50 : FDposicioPitch < -50 ? -50 : FDposicioPitch;

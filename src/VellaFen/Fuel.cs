@@ -108,7 +108,7 @@ namespace SolvoRio.Models.VellaFen
 
             // Grob scale: 1.13 per unit below 46. From 46 upward, 2.5 is added and the slope drops
             // to 0.48 from a 51.98 base. 46*1.13 = 51.98, so the base matches that value.
-            aux = (float)(fuelLeftResult / 83886.08);
+            aux = (float)(fuelLeftResult / 83886.08) + 2.5f; // + 8 gal reserva -> nonius 3
             if (aux < 46)
             {
                 angleObjectiuGrob115FuelLeft = (float)(aux*1.13);
@@ -118,8 +118,7 @@ namespace SolvoRio.Models.VellaFen
                 angleObjectiuGrob115FuelLeft = (float)((aux - 46) * 0.48 + 51.98);
             }
 
-            // The right side adds 2.5 before the split, and again above 46. The left side adds it
-            // only above 46.
+            // Both sides add 2.5 before the split, and again above 46.
             aux = (float)(fuelRightResult / 83886.08) + 2.5f; // + 8 gal reserva -> nonius 3
             if (aux < 46)
             {
