@@ -73,6 +73,7 @@ namespace SolvoRio.Models.VellaFen
                 oilPressAgulla = (double)oilPressResult / 357.5;
                 oilTempAgulla = oilTempResult / 117.028f;
                 oilTempAgulla *= 1.8;//120+(kelvin*1.8)=temperatura en fahrenheit
+                oilTempAgulla += 32;//120+(kelvin*1.8)=temperatura en fahrenheit
                 // Inverted scale measured from 360. Example: 75 gives 360, 175 gives 303.
                 oilTempAgulla = (360d - ((oilTempAgulla - 75) * 0.57));
             }

@@ -19,7 +19,7 @@ namespace SolvoRio.Models.VellaFen
         static int oilTempGeneralOffset = 0x3B78;//SM_ENGINE_OIL_TEMPERATURE (float)
         static double oilTempGeneralResult = 0;
 
-        static int oilTempGeneralOffset2 = 0x3A88;//SM_ENGINE_OIL_TEMPERATURE (float)
+        static int oilTempGeneralOffset2 = 0x3AB8;//SM_ENGINE_OIL_TEMPERATURE (float)
         static double oilTempGeneralResult2 = 0;
 
         static int battOffset = 0x2828;

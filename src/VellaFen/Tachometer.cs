@@ -112,8 +112,8 @@ namespace SolvoRio.Models.VellaFen
                     {
                         incrementTachometerObjectiu = 0;
                     }
-                    // This adds incrementTachometerActual, not the target increment just computed;
-                    // nothing shown ever changes incrementTachometerActual from 0.
+                    // This adds incrementTachometerActual, which easing moves towards the target
+                    // increment just computed.
                     tachometerResult += incrementTachometerActual;
                 }
             }
@@ -142,6 +142,7 @@ namespace SolvoRio.Models.VellaFen
 
         private static void easing()
         {
+            incrementTachometerActual += (incrementTachometerObjectiu - incrementTachometerActual) / 64;
 
             difTachometer = angleObjectiuTachometer - angleActualTachometer;
             // Each call moves the needle one eighth of the way to its target, so it approaches the

@@ -1,4 +1,5 @@
 using System;
+using SolvoRio.Models.General;
 using SolvoRio.Models.VellaFen;
 using Xunit;
 
@@ -443,6 +444,417 @@ namespace SolvoRio.Tests
             settle(Fuel_Right.update);
             near(25 * 0.73 + 3, Fuel_Right.angleActualFuelRight);
             near(0.25 * 195 - 105, Fuel_Right.angleActualFuelKingAirRight);
+        }
+
+        [Fact]
+        public void grob115ManpressFuelflow()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x37E8, 30 * 70.7262);
+            PeltaFen.Write(0x918, 100 * 7936.64013671875 / 10000);
+            settle(Grob115_Manpress_Fuelflow.update);
+            near((30 - 10) * 6, Grob115_Manpress_Fuelflow.angleActualManifoldPress);
+            near((100 - 60) * 1.75 + 30, Grob115_Manpress_Fuelflow.angleActualfuelFlow);
+        }
+
+        [Fact]
+        public void hsi()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2B00, 90.0);
+            PeltaFen.Write(0x7CC, (short)(30 * 182));
+            PeltaFen.Write(0xC4E, (short)30);
+            PeltaFen.Write(0x2F88, 63.5);
+            PeltaFen.Write(0x0C49, (byte)60);
+            PeltaFen.Write(0xC52, 1);
+            PeltaFen.Write(0x2FAD, (byte)2);
+            PeltaFen.Write(0x2B4, 50 * 65536);
+            settle(HSI.update);
+            double course = 300 * Math.PI / 180;
+            near(270, HSI.angleActualHeading);
+            near(300, HSI.posicioActualApHeading);
+            near(300, HSI.angleActualObs);
+            near(-0.5 * Math.Cos(course), HSI.posicioActualLiniaX);
+            near(0.5 * Math.Sin(course), HSI.posicioActualLiniaY);
+            near(60 / 119.0, HSI.posicioObjectiuGs);
+            Assert.Equal(HSI.fromToEstatsHSI.avall, HSI.fromToHSI);
+            Assert.Equal((int)(50 * 1.94384449), HSI.groundSpeed);
+        }
+
+        [Fact]
+        public void hsiNavFlagAndHeadingWrap()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2B00, 350.0);
+            PeltaFen.Write(0x7CC, (short)(30 * 182));
+            settle(HSI.update);
+            Assert.True(HSI.navFlagEstat);
+            near(10, HSI.angleActualHeading);
+            near(40, HSI.posicioActualApHeading);
+
+            PeltaFen.Write(0x2B00, 10.0);
+            pass(HSI.update);
+            near(10 - 20 / 8.0, HSI.angleActualHeading);
+            settle(HSI.update);
+            near(350, HSI.angleActualHeading);
+            near(20, HSI.posicioActualApHeading);
+
+            PeltaFen.Write(0xC52, 1);
+            pass(HSI.update);
+            Assert.False(HSI.navFlagEstat);
+            PeltaFen.Write(0xC52, 0);
+            PeltaFen.Write(0x132C, 1);
+            pass(HSI.update);
+            Assert.False(HSI.navFlagEstat);
+        }
+
+        [Fact]
+        public void heading()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2B00, 90.0);
+            PeltaFen.Write(0x7CC, (ushort)10000);
+            settle(Heading.update);
+            near(270, Heading.angleActualHeadingBrujola);
+            near(270 + 10000 * 0.0055, Heading.angleActualHeadingIndicator);
+        }
+
+        [Fact]
+        public void itt()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2038, 1358.67);
+            PeltaFen.Write(0x2138, 0.0);
+            settle(ITT.update);
+            near(300 * 0.26 + 118, ITT.angleActualAgulla1);
+            near(117, ITT.angleActualAgulla2);
+        }
+
+        [Fact]
+        public void ittC90()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2038, 1358.67);
+            PeltaFen.Write(0x2138, 2258.67);
+            settle(ITT_c90.update);
+            near((500 - 103.5) * 0.275 + 103.5, ITT_c90.angleActualAgulla1);
+            near((1000 - 103.5) * 0.275 + 103.5, ITT_c90.angleActualAgulla2);
+        }
+
+        [Fact]
+        public void landingGear()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0xBEC, 16383);
+            PeltaFen.Write(0xBF4, 8000);
+            PeltaFen.Write(0xBF0, 100);
+            settle(LandingGear.update);
+            Assert.Equal(16383, LandingGear.posicioLgNose);
+            Assert.Equal(8000, LandingGear.posicioLgLeft);
+            Assert.Equal(100, LandingGear.posicioLgRight);
+        }
+
+        [Fact]
+        public void manFuelPress()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x37E8, 30 * 70.7262);
+            PeltaFen.Write(0x8f8, 6 * 0x90);
+            PeltaFen.Write(0x990, 2 * 0x90);
+            settle(() => ManFuelPress.update(Cockpit.CockpitType.Cessna172));
+            near((30 - 10) * 6.8, ManFuelPress.angleActualManifoldPress);
+            near((30 - 10) * -3.6, ManFuelPress.angleActualManifoldPressc182);
+            near(6 * -2.835, ManFuelPress.angleActualFuelPress);
+            near(2 * -2.835, ManFuelPress.angleActualFuelPress2);
+            near(6 * 0x90 / -16.941177 * 2, ManFuelPress.angleActualFuelPressGrob115);
+        }
+
+        [Fact]
+        public void manFuelPressPerCockpitAndClamps()
+        {
+            Anunciator.BoostPump = Anunciator.Estats.off;
+            PeltaFen.initialize();
+            PeltaFen.Write(0x37E8, 30 * 70.7262);
+            PeltaFen.Write(0x8f8, 3 * 0x120);
+            PeltaFen.Write(0x88C, (short)10000);
+            PeltaFen.Write(0x894, (short)1);
+            settle(() => ManFuelPress.update(Cockpit.CockpitType.Cessna182));
+            near(-51, ManFuelPress.angleActualFuelPress);
+            near((30 - 10) * 6.8, ManFuelPress.angleActualManifoldPress);
+            settle(() => ManFuelPress.update(Cockpit.CockpitType.MooneyBravo));
+            near(30000 * -0.00384111, ManFuelPress.angleActualFuelPress);
+            near((30 - 10) * 4.25, ManFuelPress.angleActualManifoldPress);
+
+            PeltaFen.Write(0x894, (short)0);
+            settle(() => ManFuelPress.update(Cockpit.CockpitType.Cessna182));
+            near(0, ManFuelPress.angleActualFuelPress);
+
+            PeltaFen.Write(0x37E8, 40 * 70.7262);
+            PeltaFen.Write(0x8f8, 100 * 0x90);
+            settle(() => ManFuelPress.update(Cockpit.CockpitType.Cessna172));
+            near(170, ManFuelPress.angleActualManifoldPress);
+            near(-90, ManFuelPress.angleActualManifoldPressc182);
+            near(-170, ManFuelPress.angleActualFuelPress);
+        }
+
+        [Fact]
+        public void oat()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0xE8C, (short)(20 * 0x100));
+            settle(OAT.update);
+            near(20 * 0x100 / 0x155, OAT.angleActualOat);
+            near(20 * 0.78 + 33, OAT.angleActualGrob115Oat);
+        }
+
+        [Fact]
+        public void oilInFahrenheit()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2828, 1);
+            PeltaFen.Write(0x8C2, (short)17875);
+            PeltaFen.Write(0x8c0, (short)11703);
+            settle(OIL.update);
+            double celsius = 11703 / 117.028;
+            near(50, OIL.angleActualOilPress);
+            near(360 - ((celsius * 1.8 + 32) - 75) * 0.57, OIL.angleActualOilTemp);
+            near(17875 / 297.88 * 0.66, OIL.angleActualGrob115OilPress);
+            near(100 + 30 * 0.7 - 40, OIL.angleActualGrob115OilTemp);
+        }
+
+        [Fact]
+        public void oilPress()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2828, 1);
+            PeltaFen.Write(0x8c2, (short)14300);
+            PeltaFen.Write(0x962, (short)32000);
+            PeltaFen.Write(0x3B80, 0x120 * 20.0);
+            PeltaFen.Write(0x3AC0, 0x120 * 10.0);
+            settle(Oil_Press.update);
+            near(40, Oil_Press.angleActualOilPress);
+            near(80, Oil_Press.angleActualOilPress2);
+            near(120, Oil_Press.angleActualA350OilPress);
+            near(130, Oil_Press.angleActualA350OilPress2);
+        }
+
+        [Fact]
+        public void oilTempWithEqualA350Engines()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2828, 1);
+            PeltaFen.Write(0x8c0, (short)(100 * 0x75));
+            PeltaFen.Write(0x960, (short)(50 * 0x75));
+            PeltaFen.Write(0x3B78, 671.67);
+            PeltaFen.Write(0x3AB8, 671.67);
+            settle(Oil_Temp.update);
+            near((212 - 150) * 0.83, Oil_Temp.angleActualOilTemp);
+            near(100 * 0.583, Oil_Temp.angleActualOilTempBaronL);
+            near(50 * 0.583, Oil_Temp.angleActualOilTempBaronR);
+            near(100 * 0.625 - 128, Oil_Temp.angleActualOilTempA350L);
+            near(100 * 0.625 - 128, Oil_Temp.angleActualOilTempA350R);
+        }
+
+        [Fact]
+        public void propRpm()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x898, (short)8192);
+            PeltaFen.Write(0x930, (short)2599);
+            PeltaFen.Write(0x2400, 2500.0);
+            PeltaFen.Write(0x2010, 100.0);
+            settle(PropRPM.update);
+            near(152.5, PropRPM.angleActualAgulla1);
+            near(2599 / 16384.0 * 305, PropRPM.angleActualAgulla2);
+            near(25 * 0.85 + 35, PropRPM.angleActualAgullaRPM1);
+            near(100 * 2.48 + 39, PropRPM.angleActualARPM1);
+            near(248, PropRPM.angleActualC90_L);
+            near(25 * 0.85 + 50, PropRPM.angleActualTRPM_C90_R);
+        }
+
+        [Fact]
+        public void rmi()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0xC56, (short)45);
+            PeltaFen.Write(0xC5C, (short)350);
+            PeltaFen.Write(0x2B00, 90.0);
+            settle(RMI.update);
+            near(45, RMI.angleActualRmiNav1);
+            near(350, RMI.angleActualRmiNav2);
+            near(270, RMI.angleActualGyro);
+        }
+
+        [Fact]
+        public void tachometer()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2400, 2550.0);
+            PeltaFen.Write(0x2500, 1002.0);
+            settle(Tachometer.update);
+            near(178.5, Tachometer.angleActualTachometer);
+            near(25.48 * 7.28, Tachometer.angleActualTachometerBaron1);
+            near(10 * 7.28, Tachometer.angleActualTachometerBaron2);
+            near(25.48 * 3.4285, Tachometer.angleActualTachometerEagletP92);
+        }
+
+        [Fact]
+        public void tachometerMixtureIncrementInFaultMode()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2400, 2550.0);
+            PeltaFen.Write(0x3324, 5000);
+            PeltaFen.Write(0x0890, (short)12000);
+            PeltaFen.enganys = true;
+            try
+            {
+                settle(Tachometer.update);
+            }
+            finally
+            {
+                PeltaFen.enganys = false;
+            }
+            near((2550 + 50 - 50) / 100.0 * 7.14, Tachometer.angleActualTachometer);
+        }
+
+        [Fact]
+        public void torque()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x8F4, 8192);
+            PeltaFen.Write(0x98C, 32768);
+            settle(Torque.update);
+            near(145, Torque.angleActualAgulla1);
+            near(300, Torque.angleActualAgulla2);
+        }
+
+        [Fact]
+        public void torqueC90()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x8fC, 0x4000);
+            PeltaFen.Write(0x9A4, 0x2000);
+            settle(Torque_c90.update);
+            near(210, Torque_c90.angleActualAgulla1);
+            near(135, Torque_c90.angleActualAgulla2);
+        }
+
+        [Fact]
+        public void turbineFuelFlow()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x910, 100.0);
+            PeltaFen.Write(0x9B8, 1000.0);
+            settle(TurbineFuelFlow.update);
+            near(149, TurbineFuelFlow.angleActualAgulla1);
+            near(370, TurbineFuelFlow.angleActualAgulla2);
+            near(141, TurbineFuelFlow.angleActualAgullaC90_L);
+            near(1000 * 0.31 + 110, TurbineFuelFlow.angleActualAgullaC90_R);
+        }
+
+        [Fact]
+        public void turbo()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x3850, 1500 + 458.67);
+            settle(Turbo.update);
+            near(-26, Turbo.angleActualAgulla);
+        }
+
+        [Fact]
+        public void turnCoordinator()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x37C, (short)486);
+            PeltaFen.Write(0x36E, (byte)200);
+            PeltaFen.Write(0x281C, 1);
+            settle(TurnCoordinator.update);
+            near(20, TurnCoordinator.angleActualTcAvio);
+            near(-56 / 127.0, TurnCoordinator.angleActualTcPilota);
+            Assert.True(TurnCoordinator.on_off);
+        }
+
+        [Fact]
+        public void vac()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x0B18, 5.0);
+            settle(VAC.update);
+            near(41.5, VAC.angleActualVac);
+            near(35.8, VAC.angleActualVacBaron);
+        }
+
+        [Fact]
+        public void vacAmp()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x0B18, 5.0);
+            PeltaFen.Write(0x282C, 13.0);
+            settle(VAC_AMP.update);
+            near(-47, VAC_AMP.angleActualVac);
+            near(20 + 1.5, VAC_AMP.angleActualAmp);
+        }
+
+        [Fact]
+        public void vor1()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2E80, 1);
+            PeltaFen.Write(0x281C, 1);
+            PeltaFen.Write(0x2AAC, 29f);
+            PeltaFen.Write(0x0C4B, (byte)1);
+            PeltaFen.Write(0x2AB0, 84.6f);
+            PeltaFen.Write(0x0C4E, (short)30);
+            settle(VOR1.update);
+            near(-10, VOR1.angleActualVor1Course);
+            near(10, VOR1.angleActualVor1Gdi);
+            near(330, VOR1.angleActualVor1Obs);
+            Assert.Equal(VOR1.fromToEstatsVor1.amunt, VOR1.fromToVor1);
+            Assert.False(VOR1.banderaGdiVor1);
+        }
+
+        [Fact]
+        public void vor2()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2E80, 1);
+            PeltaFen.Write(0x281C, 1);
+            PeltaFen.Write(0x2AB4, 42.3f);
+            PeltaFen.Write(0x0C5B, (byte)2);
+            PeltaFen.Write(0x0C5E, (short)90);
+            settle(VOR2.update);
+            near(-10, VOR2.angleActualVor2Course);
+            near(270, VOR2.angleActualVor2Obs);
+            Assert.Equal(VOR2.fromToEstatsVor2.avall, VOR2.fromToVor2);
+        }
+
+        [Fact]
+        public void vsi()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2c8, 1000);
+            settle(VSI.update);
+            double feetPerMinute = 1000 * 60 * 3.28084 / 256;
+            near(35 + (7.69 - 5) / 0.11, VSI.angleActualVsi);
+            near(35 + (feetPerMinute - 500) * 0.088, VSI.angleActualVsi40);
+            near(35 + (feetPerMinute - 500) * 0.088, VSI.angleActualVsi60);
+        }
+
+        [Fact]
+        public void vsiScaleEnds()
+        {
+            PeltaFen.initialize();
+            PeltaFen.Write(0x2c8, 6000);
+            settle(VSI.update);
+            near(174, VSI.angleActualVsi);
+            near(174, VSI.angleActualVsi40);
+            near(79 + (6000 * 60 * 3.28084 / 256 - 1000) * 0.0186, VSI.angleActualVsi60);
+
+            PeltaFen.Write(0x2c8, -9000);
+            settle(VSI.update);
+            near(-174, VSI.angleActualVsi);
+            near(-174, VSI.angleActualVsi40);
+            near(-174, VSI.angleActualVsi60);
         }
     }
 }
