@@ -226,10 +226,11 @@ namespace SolvoRio.Models.VellaFen
             }
 
             // Airspeed of exactly 135, or between 261 and 262 inclusive, matches no branch, and
-            // the target keeps its previous value. At 260 the target is 165 + 125 * 1.3 = 327.5.
+            // the target keeps its previous value. 40 gives 10, where the second band starts, and
+            // 260 gives 165 + 125 * 1.3 = 327.5.
             if (airspeed < 41)
             {
-                angleObjectiuBaron58Agulla1 = (float)(airspeed * 0.6f);
+                angleObjectiuBaron58Agulla1 = (float)(airspeed * 0.25f);
             }     
             else if (airspeed > 40 && airspeed < 135)
             {

@@ -59,16 +59,15 @@ namespace SolvoRio.Models.VellaFen
             //qnh
             angleObjectiuQnh = (float)((altimeterQnhResult) / 16f);
             // hPa dial: 2 degrees per unit, 950 at 360; 1013 gives 360 - 126 = 234. Values above
-            // about 1070 are clamped to 120.25 degrees.
+            // about 1070 are clamped to 120.25 degrees, in both units.
             angleObjectiuQnhHpa = (float)(360 - ((angleObjectiuQnh - 950) * 2));
             if (angleObjectiuQnhHpa < 120.25) angleObjectiuQnhHpa = (float)120.25;
 
             switch (unitatActual)
             {
                 case Unitats.hpa:
-                    // Recomputed here without the 120.25 clamp, so in hPa mode the clamp above is
-                    // undone.
                     angleObjectiuQnhHpa = (float)(360 - ((angleObjectiuQnh - 950) * 2));
+                    if (angleObjectiuQnhHpa < 120.25) angleObjectiuQnhHpa = (float)120.25;
                     break;
                 case Unitats.inHG:
                     // Converts to inches of mercury: 1013 * 0.02953 is about 29.91.

@@ -83,8 +83,8 @@ namespace SolvoRio.Models.VellaFen
             angleObjectiuAgulla2 = altimeterAdjusted / (float)27.777779;
             angleObjectiuAgulla3 = altimeterAdjusted / (float)2.7777777;
 
-            // Two degrees per hPa above 950: 1013 gives 234. The floor of 120.25 applies only to
-            // this first calculation.
+            // Two degrees per hPa above 950: 1013 gives 234. The floor of 120.25 applies in both
+            // units.
             angleObjectiuQnhHpa = 360 - ((angleObjectiuQnh - 950) * 2);
             if (angleObjectiuQnhHpa < 120.25)
                 angleObjectiuQnhHpa = (float)120.25;
@@ -92,8 +92,9 @@ namespace SolvoRio.Models.VellaFen
             switch (unitatActual)
             {
                 case Unitats.hpa:
-                    // In hPa mode the angle is recomputed, and the 120.25 floor no longer holds.
                     angleObjectiuQnhHpa = 360 - ((angleObjectiuQnh - 950) * 2); 
+                    if (angleObjectiuQnhHpa < 120.25)
+                        angleObjectiuQnhHpa = (float)120.25;
                     break;
                 case Unitats.inHG: 
                     // Converts hPa to inHg in place, so the hPa angle above must be computed

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using SolvoRio.Models.General;
 
 namespace SolvoRio.Models.VellaFen
@@ -200,6 +201,7 @@ namespace SolvoRio.Models.VellaFen
             if (updated == true) updatePositions();
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void updatePositions()
         {
             // Timers are created lazily on the first pass, with every light off and the battery
@@ -210,7 +212,7 @@ namespace SolvoRio.Models.VellaFen
 
                 timer3 = new System.Timers.Timer();
                 // System.Timers.Timer raises Elapsed on a thread-pool thread, so the tick handlers
-                // change these static fields at the same time as updatePositions.
+                // and updatePositions are synchronized on the class.
                 timer3.Elapsed += new System.Timers.ElapsedEventHandler(timer3_Tick);
 
                 timer4 = new System.Timers.Timer();
@@ -317,9 +319,9 @@ namespace SolvoRio.Models.VellaFen
                     GearDN = Estats.off;
                 }
 
-                // Gear is unsafe only when all three legs are strictly between 0 and 0x3fff; a mix
-                // of down and retracted legs shows neither light.
-                if (gear1_Result < 0x3fff & gear2_Result < 0x3fff & gear3_Result < 0x3fff & gear1_Result > 0 & gear2_Result > 0 & gear3_Result > 0)
+                // Gear is unsafe when some leg is not down and some leg is not retracted, so legs
+                // in transit or a mix of down and retracted legs light it.
+                if ((gear1_Result < 0x3fff | gear2_Result < 0x3fff | gear3_Result < 0x3fff) & (gear1_Result > 0 | gear2_Result > 0 | gear3_Result > 0))
                 {
                     GearUnsfe = Estats.on;
                 }
@@ -362,12 +364,11 @@ namespace SolvoRio.Models.VellaFen
                 }
                 else
                 {
-                    // Unlike vacuum and volts, the fuel branches leave estatLeftFuel and
-                    // estatRightFuel unchanged when the level recovers. A latched state 3
-                    // therefore keeps the warning from restarting, and the next pass with low fuel
-                    // turns it back on through the latch check above.
+                    // Like vacuum and volts, the fuel sequences reset to idle when the level
+                    // recovers, so a new drop starts over from the delay.
                     FuelL = Estats.off;
                     timer3.Enabled = false;
+                    estatLeftFuel = 0;
                 }
 
                 if (dret < 20)
@@ -384,6 +385,7 @@ namespace SolvoRio.Models.VellaFen
                 {
                     FuelR = Estats.off;
                     timer4.Enabled = false;
+                    estatRightFuel = 0;
                 }
 
                 if (oilPress_Result < 20)
@@ -603,6 +605,7 @@ namespace SolvoRio.Models.VellaFen
         /// First tick, after the 6 s delay, switches to 1 s blinking. The same tick then falls into
         /// state 2 and counts the first toggle.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private static void timer3_Tick(object sender, EventArgs e)
         {
             if (estatLeftFuel == 1)
@@ -638,6 +641,7 @@ namespace SolvoRio.Models.VellaFen
         /// <summary>
         /// Same sequence as timer3_Tick for the right tank.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private static void timer4_Tick(object sender, EventArgs e)
         {
             if (estatRightFuel == 1)
@@ -670,6 +674,7 @@ namespace SolvoRio.Models.VellaFen
         /// Same delay, blink and latch sequence for both vacuum lights. Parity of the counter gives
         /// the on/off phase instead of toggling from the current state.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private static void timer5_Tick(object sender, EventArgs e)
         {
 
@@ -706,8 +711,11 @@ namespace SolvoRio.Models.VellaFen
         /// <summary>
         /// There is no delay state here. intermitentVolts starts from zero with each sequence.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private static void timer6_Tick(object sender, EventArgs e)
         {
+            // A tick queued before updatePositions stopped the timer does nothing.
+            if (!timer6.Enabled) return;
             intermitentVolts += 1;
             if ((Volts == Estats.off) & (Convert.ToBoolean(batt_Result)))
             {

@@ -2,6 +2,7 @@ using System;
 using SolvoRio.Models.VellaFen;
 using SolvoRio.Models.General;
 using System.Timers;
+using System.Runtime.CompilerServices;
 
 namespace SolvoRio.Models.VellaFen
 {
@@ -73,6 +74,7 @@ namespace SolvoRio.Models.VellaFen
 
 
         //--------------------------------------------------------
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void updateValues()
         {
             PeltaFen.Read(egtOffset, ref egtResult);
@@ -102,17 +104,19 @@ namespace SolvoRio.Models.VellaFen
         public static void update()
         {
             // The timer is built on the first update only. Until then, the Stop/Start calls in
-            // updateValues act on the default timer created with the field.
+            // updateValues act on the default timer created with the field, which is stopped here.
             if (!loaded)
             {
+                timer.Stop();
                 timer = new Timer();
                 timer.Enabled = false;
                 timer.Interval = 10000;
                 timer.AutoReset = false;
                 timer.Elapsed += new System.Timers.ElapsedEventHandler(timer_Tick);
-                // Seeding the previous mixture value here stops the first read from counting as a
-                // mixture change.
+                // Seeding the previous mixture value here, and turning the bias back on, stops the
+                // first read from counting as a mixture change.
                 mixtureResultPrev = mixtureResult;
+                activaEngany = true;
             }
 
             loaded = true;
@@ -120,9 +124,11 @@ namespace SolvoRio.Models.VellaFen
         }
         
         /// <summary>
-        /// Runs on a timer thread, not on the update caller's thread. It re-enables the bias once
-        /// the mixture has been still for the whole interval.
+        /// Runs on a timer thread, not on the update caller's thread, and is synchronized with
+        /// updateValues. It re-enables the bias once the mixture has been still for the whole
+        /// interval.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private static void timer_Tick(
             System.Object sender, System.EventArgs e)
         {

@@ -96,9 +96,10 @@ namespace SolvoRio.Models.VellaFen
                     // Oscillation starts only once the added EGT is within 20 of its 1000 target.
                     oscilacioEgtFlag = incrementEgtActual >= 1000-20 ? true : false;
                 }
-                else if (mixtureResult > 11001 && mixtureResult < 14000)
+                else if (mixtureResult >= 11000 && mixtureResult < 14000)
                 {
                     incrementEgtObjectiu = 400;
+                    oscilacioEgtFlag = false;
                 }
                 else 
                 {

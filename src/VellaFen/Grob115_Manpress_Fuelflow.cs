@@ -65,11 +65,11 @@ namespace SolvoRio.Models.VellaFen
             // or the value is scaled twice.
             fuelFlowResult = fuelFlowResult / 7936.64013671875 * 10000;
             
-            // Two slopes: 0.5 degrees per unit from 15 to 60, giving 0 to 30, then 1.75 per unit
-            // above 60 with no upper clamp; e.g. 100 gives 100.
+            // Two slopes: 2/3 of a degree per unit from 15 to 60, giving 0 to 30, then 1.75 per
+            // unit above 60 with no upper clamp; e.g. 100 gives 100.
             if (fuelFlowResult < 60)
             {
-                fuelFlowAgulla = (fuelFlowResult - 15) * 0.5;
+                fuelFlowAgulla = (fuelFlowResult - 15) / 1.5;
                 if (fuelFlowAgulla < 0) fuelFlowAgulla = 0;
             }
             else

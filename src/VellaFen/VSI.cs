@@ -166,17 +166,17 @@ namespace SolvoRio.Models.VellaFen
                 angleObjectiuVsi40 = (float)(vsiResult2) * 0.07f;
                 angleObjectiuVsi60 = (float)(vsiResult2) * 0.07f;
             }
-            else if (vsiResult2 >= 501 & vsiResult2 <= 1000)
+            else if (vsiResult2 > 500 & vsiResult2 <= 1000)
             {
                 angleObjectiuVsi40 = (35f) + ((float)(vsiResult2 - 500)) * (0.088f);
                 angleObjectiuVsi60 = (35f) + ((float)(vsiResult2 - 500)) * (0.088f);
             }
 
-            if (vsiResult2 >= 1001 & vsiResult2 <= 4000)
+            if (vsiResult2 > 1000 & vsiResult2 <= 4000)
             {
                 angleObjectiuVsi40 = (79f) + ((float)(vsiResult2 - 1000)) * (0.031f);
             }
-            if (vsiResult2 >= 1001 & vsiResult2 <= 6000)
+            if (vsiResult2 > 1000 & vsiResult2 <= 6000)
             {
                 angleObjectiuVsi60 = (79f) + ((float)(vsiResult2 - 1000)) * (0.0186f);
             }
@@ -189,17 +189,17 @@ namespace SolvoRio.Models.VellaFen
                 angleObjectiuVsi40 = (float)(vsiResult2) * 0.07f;
                 angleObjectiuVsi60 = (float)(vsiResult2) * 0.07f;
             }
-            else if (vsiResult2 <= -501 & vsiResult2 >= -1000)
+            else if (vsiResult2 < -500 & vsiResult2 >= -1000)
             {
                 angleObjectiuVsi40 = (-35f) + ((float)(vsiResult2 + 500)) * (0.088f);
                 angleObjectiuVsi60 = (-35f) + ((float)(vsiResult2 + 500)) * (0.088f);
             }
 
-            if (vsiResult2 <= -1001 & vsiResult2 >= -4000)
+            if (vsiResult2 < -1000 & vsiResult2 >= -4000)
             {
                 angleObjectiuVsi40 = (-79f) + ((float)(vsiResult2 + 1000)) * (0.031f);
             }
-            if (vsiResult2 <= -1001 & vsiResult2 >= -6000)
+            if (vsiResult2 < -1000 & vsiResult2 >= -6000)
             {
                 angleObjectiuVsi60 = (-79f) + ((float)(vsiResult2 + 1000)) * (0.0186f);
             }

@@ -95,6 +95,9 @@ namespace SolvoRio.Tests
             settle(Airspeed.update);
             near(330, Airspeed.angleActualCessna172Agulla1);
 
+            PeltaFen.Write(700, 40 * 128);
+            settle(Airspeed.update);
+            near(10, Airspeed.angleActualBaron58Agulla1);
             PeltaFen.Write(700, 250 * 128);
             settle(Airspeed.update);
             near(165 + 115 * 1.3, Airspeed.angleActualBaron58Agulla1);
@@ -383,6 +386,22 @@ namespace SolvoRio.Tests
             near(7 + 3 * 5.5, Egt_FuelFlow.angleActualFuelFlow);
             near(8 * 8.6 - 20, Egt_FuelFlow.angleActualFuelFlowBaron1);
             near(4 * 8.6 - 20, Egt_FuelFlow.angleActualFuelFlowBaron2);
+
+            PeltaFen.Write(13092, 5000);
+            PeltaFen.Write(2192, (short)10000);
+            PeltaFen.enganys = true;
+            try
+            {
+                settle(Egt_FuelFlow.update);
+                pass(Egt_FuelFlow.update);
+                PeltaFen.Write(2192, (short)12000);
+                settle(Egt_FuelFlow.update);
+            }
+            finally
+            {
+                PeltaFen.enganys = false;
+            }
+            near((1800 + 400) / -45.0, Egt_FuelFlow.angleActualEgt);
         }
 
         [Fact]
@@ -455,6 +474,10 @@ namespace SolvoRio.Tests
             settle(Grob115_Manpress_Fuelflow.update);
             near((30 - 10) * 6, Grob115_Manpress_Fuelflow.angleActualManifoldPress);
             near((100 - 60) * 1.75 + 30, Grob115_Manpress_Fuelflow.angleActualfuelFlow);
+
+            PeltaFen.Write(0x918, 45 * 7936.64013671875 / 10000);
+            settle(Grob115_Manpress_Fuelflow.update);
+            near((45 - 15) * 30 / 45.0, Grob115_Manpress_Fuelflow.angleActualfuelFlow);
         }
 
         [Fact]
