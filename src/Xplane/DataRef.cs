@@ -169,10 +169,11 @@ namespace SolvoRio.Models.Xplane
                 if (this.offset == 15354)
                 {
                     // Scale derived from another offset's value, e.g. a value of 1000 gives 16383
-                    // / 1000 = 16 as an int. A zero value gives infinity before the int cast.
+                    // / 1000 = 16 as an int. A zero value, before the simulator has sent it, gives
+                    // 0.
                     float maxCargoWeithEmpty = DataRefCollection.getValueByOffset(15352);
 
-                    return BitConverter.GetBytes((int)(16383.0f / maxCargoWeithEmpty));
+                    return BitConverter.GetBytes(maxCargoWeithEmpty == 0 ? 0 : (int)(16383.0f / maxCargoWeithEmpty));
                 }
                 else if (this.offset == 1892)
                 {
@@ -219,7 +220,10 @@ namespace SolvoRio.Models.Xplane
                         return BitConverter.GetBytes((short)((currentValue * mult) + sum));
 
                 case types.typeByte:
-                    return BitConverter.GetBytes((byte)((currentValue * mult) + sum));
+                    return new byte[] { (byte)((currentValue * mult) + sum) };
+
+                case types.typeLong:
+                    return BitConverter.GetBytes((long)((currentValue * mult) + sum));
 
                 case types.typeChar5:
                     byte[] charArray;
@@ -299,7 +303,7 @@ namespace SolvoRio.Models.Xplane
                 case types.typeBCD: //Just for COM and NAV radios
                     int outputValue = 0;
                     // Bytes are little endian, so they are read high byte first; bytes 0x50, 0x23
-                    // give 2350, and sum is then subtracted.
+                    // give 2350, then sum is subtracted and the result divided by mult.
                     foreach (byte b in value.Reverse())
                     {
                         outputValue *= 100;
@@ -308,7 +312,7 @@ namespace SolvoRio.Models.Xplane
                     }
                     outputValue -= (int)sum;
 
-                    return BitConverter.GetBytes((float)outputValue);
+                    return BitConverter.GetBytes((float)(outputValue / mult));
 
                 case types.typeFloat:
                     if (value.Length == 4)

@@ -80,7 +80,8 @@ namespace SolvoRio.Models.Xplane
                     Array.Copy(newValue, 0, buffer, 5, 4); //copia ate ate 4 elementos de newValue
                 }
 
-                return buffer;
+                // A copy, so a later write cannot change this packet before it is sent.
+                return (byte[])buffer.Clone();
 
             }
 
@@ -155,20 +156,20 @@ namespace SolvoRio.Models.Xplane
                 case 6:
                     //TRIM1 SEEN AS 2 INT TO FLOAT
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/controls/elevator_trim");
-                    // Trims divide by 16373, not 16383, so a raw value of 16373 gives exactly 1.0.
-                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16373.0F)), 0, buffer, 5, 4);
+                    // Trims divide by 16383 as flaps do, so a raw value of 16383 gives exactly 1.0.
+                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16383.0F)), 0, buffer, 5, 4);
                     break;
 
                 case 7:
                     //TRIM2 SEEN AS 2 INT TO FLOAT
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/controls/rudder_trim");
-                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16373.0F)), 0, buffer, 5, 4);
+                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16383.0F)), 0, buffer, 5, 4);
                     break;
 
                 case 8:
                     //TRIM3 SEEN AS 2 INT TO FLOAT
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/controls/aileron_trim");
-                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16373.0F)), 0, buffer, 5, 4);
+                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16383.0F)), 0, buffer, 5, 4);
                     break;
 
                 case 9:
@@ -459,8 +460,8 @@ namespace SolvoRio.Models.Xplane
         }
 
         /// <summary>
-        /// The switch is on xPlaneType, so a type not listed is ignored. Strings decode the whole
-        /// array and ignore offset.
+        /// The switch is on xPlaneType, so a type not listed is ignored. Strings decode the array
+        /// from offset.
         /// </summary>
         public static void updateValue(int index, byte[] value, int offset)
         {
@@ -471,7 +472,7 @@ namespace SolvoRio.Models.Xplane
                     switch (drefCollection.ElementAt(index).xPlaneType)
                     {
                         case DataRef.types.typeString:
-                            drefCollection.ElementAt(index).currentString = Encoding.ASCII.GetString(value);
+                            drefCollection.ElementAt(index).currentString = Encoding.ASCII.GetString(value, offset, value.Length - offset);
                             break;
                         case DataRef.types.typeInteger:
                             drefCollection.ElementAt(index).currentValueInt =

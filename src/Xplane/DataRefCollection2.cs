@@ -48,8 +48,9 @@ namespace SolvoRio.Models.Xplane
             }
         }
         /// <summary>
-        /// Builds a DREF write for the dataref at a hardware offset. Since the packet is the
-        /// dataref's own buffer, the lock also keeps two writers from mixing values.
+        /// Builds a DREF write for the dataref at a hardware offset. The packet is built in the
+        /// dataref's own buffer under the lock and a copy is returned, so two writers do not mix
+        /// values.
         /// </summary>
         public static byte[] getXPlanePacketToWrite(int offset, byte[] bytesToWrite)
         {
@@ -68,7 +69,7 @@ namespace SolvoRio.Models.Xplane
                 }
 
 
-                return outputPacket;
+                return (byte[])outputPacket.Clone();
             }
         }
         /// <summary>
@@ -120,18 +121,17 @@ namespace SolvoRio.Models.Xplane
                     break;
                 case (int)SolvoRio.ExceptionIndex.ElevatorTrim:
                     charArray = Encoding.ASCII.GetBytes("sim/cockpit2/controls/elevator_trim");
-                    // Trims divide by 16373, not 16383 as flaps do, so full scale is slightly
-                    // above 1.0.
-                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16373.0f)), 0, outputPacket, 5, 4);
+                    // Trims divide by 16383 as flaps do, so full scale is 1.0.
+                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16383.0f)), 0, outputPacket, 5, 4);
                     break;
                 case (int)SolvoRio.ExceptionIndex.RudderTrim:
                     charArray = Encoding.ASCII.GetBytes("sim/cockpit2/controls/rudder_trim");
-                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16373.0f)), 0, outputPacket, 5, 4);
+                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16383.0f)), 0, outputPacket, 5, 4);
                     break;
                 case (int)SolvoRio.ExceptionIndex.AileronTrim:
 
                     charArray = Encoding.ASCII.GetBytes("sim/cockpit2/controls/aileron_trim");
-                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16373.0f)), 0, outputPacket, 5, 4);
+                    Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16383.0f)), 0, outputPacket, 5, 4);
                     break;
                 case (int)SolvoRio.ExceptionIndex.APHeading:
                     charArray = Encoding.ASCII.GetBytes("sim/autopilot/heading");
@@ -398,9 +398,9 @@ namespace SolvoRio.Models.Xplane
                 {
                     switch (drefCollection.ElementAt(index).xPlaneType)
                     {
-                        // Decodes the whole array and ignores offset.
+                        // Decodes the array from offset.
                         case DataRef.types.typeString:
-                            drefCollection.ElementAt(index).currentString = Encoding.ASCII.GetString(value);
+                            drefCollection.ElementAt(index).currentString = Encoding.ASCII.GetString(value, offset, value.Length - offset);
                             break;
                         case DataRef.types.typeInteger:
                             // Reads 4 bytes at offset; a short array throws.

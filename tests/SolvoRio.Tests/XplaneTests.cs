@@ -64,6 +64,13 @@ namespace SolvoRio.Tests
             bcd.currentValue = 1234;
             Assert.Equal(new byte[] { 0x34, 0x12 }, bcd.getBytesCurrentValue());
 
+            DataRef gear = new DataRef(0, "sim/test/byte", 700, 0, 1, DataRef.types.typeFloat, DataRef.types.typeByte);
+            gear.currentValue = 200;
+            Assert.Equal(new byte[] { 200 }, gear.getBytesCurrentValue());
+            DataRef weight = new DataRef(0, "sim/test/long", 800, 0, 1, DataRef.types.typeFloat, DataRef.types.typeLong);
+            weight.currentValue = 70000;
+            Assert.Equal(BitConverter.GetBytes(70000L), weight.getBytesCurrentValue());
+
             DataRef qnh = new DataRef(0, "sim/test/char5", 3113, 0, 1, DataRef.types.typeFloat, DataRef.types.typeChar5);
             qnh.currentValue = 7.5f;
             Assert.Equal(Encoding.ASCII.GetBytes("07.5\0"), qnh.getBytesCurrentValue());
@@ -104,7 +111,7 @@ namespace SolvoRio.Tests
                 Assert.Equal("sim/cockpit/electrical/beacon_lights_on\0", text(beacon, 9, 40));
                 Assert.Equal(0f, value(exceptions(0, new byte[] { 0x01 }, (int)SolvoRio.ExceptionIndex.BeaconON)));
 
-                Assert.Equal(1f, value(exceptions(0, BitConverter.GetBytes((short)16373), (int)SolvoRio.ExceptionIndex.ElevatorTrim)));
+                Assert.Equal(1f, value(exceptions(0, BitConverter.GetBytes((short)16383), (int)SolvoRio.ExceptionIndex.ElevatorTrim)));
 
                 Assert.Equal("CMND\0sim/autopilot/NAV\0", text(exceptions(0, new byte[] { 1 }, (int)SolvoRio.ExceptionIndex.APNAVOn), 0, 23));
 
