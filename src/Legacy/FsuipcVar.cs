@@ -181,7 +181,7 @@ namespace Legacy
                 this.size = Int32.Parse(strArr[1]);
                 this.type = strArr[4];
             }
-            catch (Exception e) { }
+            catch (Exception e) { throw; }
             try
             {
                 switch (this.type)
@@ -209,7 +209,7 @@ namespace Legacy
                         break;
                 }
             }
-            catch (Exception e) { }
+            catch (Exception e) { throw; }
         }
     }
 }

@@ -17,6 +17,7 @@ namespace SolvoRio.Network
         public static void start(int port = 55012)
         {
             listenPort = port;
+            running = true;
             udpListen = new UdpClient(listenPort);
             startListen();
         }
@@ -26,6 +27,7 @@ namespace SolvoRio.Network
             try
             {
                 running = false;
+                udpListen.Close();
             }
             catch (Exception e)
             { }

@@ -32,6 +32,7 @@ namespace SolvoRio.Network.v20
         {
             JalveVan.substribeStream = substribeStream;
             listenPort = port;
+            running = true;
             udpListen = new UdpClient(listenPort);
             udpListenInstruccions = new UdpClient(listenPort+2);
             udpSend = new UdpClient(listenPort + 100);
@@ -56,6 +57,9 @@ namespace SolvoRio.Network.v20
             {
                 running = false;
                 udpListen.Close();
+                udpListenInstruccions.Close();
+                udpSend.Close();
+                timeoutConnection.Stop();
                 if (PeltaFen.timerUpdateValues != null)
                 {
                     PeltaFen.timerUpdateValues.Stop();
@@ -138,7 +142,11 @@ namespace SolvoRio.Network.v20
                 timeoutConnection.Start();
             }
             catch (Exception e)
-            { }
+            {
+                // A bad packet still restarts the timeout, so the connection can drop.
+                if (running && timeoutConnection != null)
+                    timeoutConnection.Start();
+            }
             if (running)
                 startListen();
         }
