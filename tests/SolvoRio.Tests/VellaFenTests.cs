@@ -393,6 +393,8 @@ namespace SolvoRio.Tests
             try
             {
                 settle(Egt_FuelFlow.update);
+                // One more pass ends on a call where the oscillation runs, so the mixture leaves
+                // the 1000 band with the flag set.
                 pass(Egt_FuelFlow.update);
                 PeltaFen.Write(2192, (short)12000);
                 settle(Egt_FuelFlow.update);
