@@ -12,7 +12,7 @@ namespace SolvoRio.Models.VellaFen
         static int oilTempOffset = 0x8c0;
         static short oilTempResult = 0;
 
-        static int oilTempOffset2 = 0x960;
+        static int oilTempOffset2 = 0x958;
         static short oilTempResult2 = 0;
 
 

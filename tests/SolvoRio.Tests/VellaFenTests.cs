@@ -669,7 +669,8 @@ namespace SolvoRio.Tests
             PeltaFen.initialize();
             PeltaFen.Write(0x2828, 1);
             PeltaFen.Write(0x8c0, (short)(100 * 0x75));
-            PeltaFen.Write(0x960, (short)(50 * 0x75));
+            PeltaFen.Write(0x958, (short)(50 * 0x75));
+            PeltaFen.Write(0x960, (short)2400);
             PeltaFen.Write(0x3B78, 671.67);
             PeltaFen.Write(0x3AB8, 671.67);
             settle(Oil_Temp.update);
