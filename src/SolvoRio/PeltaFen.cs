@@ -253,43 +253,37 @@ namespace SolvoRio
 
         public static void Read(int offset, ref Int16 data)
         {
-            byte[] b = new byte[2];
-            b = Read(offset, 2);
+            byte[] b = Read(offset, 2);
             data = BitConverter.ToInt16(b, 0);
         }
 
         public static void Read(int offset, ref UInt16 data)
         {
-            byte[] b = new byte[2];
-            b = Read(offset, 2);
+            byte[] b = Read(offset, 2);
             data = BitConverter.ToUInt16(b, 0);
         }
 
         public static void Read(int offset, ref Int32 data)
         {
-            byte[] b = new byte[4];
-            b = Read(offset, 4);
+            byte[] b = Read(offset, 4);
             data = BitConverter.ToInt32(b, 0);
         }
 
         public static void Read(int offset, ref Int64 data)
         {
-            byte[] b = new byte[8];
-            b = Read(offset, 8);
+            byte[] b = Read(offset, 8);
             data = BitConverter.ToInt64(b, 0);
         }
 
         public static void Read(int offset, ref float data)
         {
-            byte[] b = new byte[4];
-            b = Read(offset, 4);
+            byte[] b = Read(offset, 4);
             data = BitConverter.ToSingle(b, 0);
         }
 
         public static void Read(int offset, ref double data)
         {
-            byte[] b = new byte[8];
-            b = Read(offset, 8);
+            byte[] b = Read(offset, 8);
             data = BitConverter.ToDouble(b, 0);
         }
 

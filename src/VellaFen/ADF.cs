@@ -67,7 +67,7 @@ namespace SolvoRio.Models.VellaFen
                 adfAgulla = 0;
             }
             // The card turns opposite to the raw value: raw 30 gives a target of 330.
-            angleObjectiuObs = 360 - (int)obsResult; 
+            angleObjectiuObs = 360 - obsResult; 
 
             angleObjectiuAdfAgulla = (float)adfAgulla;
 

@@ -100,26 +100,26 @@ namespace SolvoRio.Models.VellaFen
             // target keeps its last value.
             if (airspeed < 41)
             {
-                angleObjectiuKA350Agulla1 = (float)(airspeed * 0.55f);
+                angleObjectiuKA350Agulla1 = airspeed * 0.55f;
             }
             else if (airspeed >= 40 && airspeed < 300)
             {
-                angleObjectiuKA350Agulla1 = (float)(22 + (airspeed - 40) * 1.21f);
+                angleObjectiuKA350Agulla1 = 22 + (airspeed - 40) * 1.21f;
             }
 
             // The bands meet end to end: 40 gives 24, 100 gives 24 + 60 * 2.4 = 168, and 200 gives
             // 168 + 160 = 328. Above 200 the needle is pinned at 330.
             if (airspeed < 41)
             {
-                angleObjectiuMooneyAgulla1 = (float)(airspeed * 0.6f);
+                angleObjectiuMooneyAgulla1 = airspeed * 0.6f;
             }
             else if (airspeed > 40 && airspeed < 101)
             {
-                angleObjectiuMooneyAgulla1 = (float)(24 + (airspeed - 40) * 2.4f);
+                angleObjectiuMooneyAgulla1 = 24 + (airspeed - 40) * 2.4f;
             }
             else if (airspeed > 100 && airspeed < 201)
             {
-                angleObjectiuMooneyAgulla1 = (float)(168 + (airspeed - 100) * 1.6f);
+                angleObjectiuMooneyAgulla1 = 168 + (airspeed - 100) * 1.6f;
             }
             else if (airspeed > 200)
             {
@@ -130,15 +130,15 @@ namespace SolvoRio.Models.VellaFen
             // so each can be retuned on its own.
             if (airspeed < 41)
             {
-                angleObjectiuCessna172Agulla1 = (float)(airspeed * 0.6f);
+                angleObjectiuCessna172Agulla1 = airspeed * 0.6f;
             }
             else if (airspeed > 40 && airspeed < 101)
             {
-                angleObjectiuCessna172Agulla1 = (float)(24 + (airspeed - 40) * 2.4f);
+                angleObjectiuCessna172Agulla1 = 24 + (airspeed - 40) * 2.4f;
             }
             else if (airspeed > 100 && airspeed < 201)
             {
-                angleObjectiuCessna172Agulla1 = (float)(168 + (airspeed - 100) * 1.6f);
+                angleObjectiuCessna172Agulla1 = 168 + (airspeed - 100) * 1.6f;
             }
             else if (airspeed > 200)
             {
@@ -147,15 +147,15 @@ namespace SolvoRio.Models.VellaFen
 
             if (airspeed < 41)
             {
-                angleObjectiuCessna182Agulla1 = (float)(airspeed * 0.6f);
+                angleObjectiuCessna182Agulla1 = airspeed * 0.6f;
             }
             else if (airspeed > 40 && airspeed < 101)
             {
-                angleObjectiuCessna182Agulla1 = (float)(24 + (airspeed - 40) * 2.4f);
+                angleObjectiuCessna182Agulla1 = 24 + (airspeed - 40) * 2.4f;
             }
             else if (airspeed > 100 && airspeed < 201)
             {
-                angleObjectiuCessna182Agulla1 = (float)(168 + (airspeed - 100) * 1.6f);
+                angleObjectiuCessna182Agulla1 = 168 + (airspeed - 100) * 1.6f;
             }
             else if (airspeed > 200)
             {
@@ -164,15 +164,15 @@ namespace SolvoRio.Models.VellaFen
 
             if (airspeed < 41)
             {
-                angleObjectiuGenericAgulla1 = (float)(airspeed * 0.6f);
+                angleObjectiuGenericAgulla1 = airspeed * 0.6f;
             }
             else if (airspeed > 40 && airspeed < 101)
             {
-                angleObjectiuGenericAgulla1 = (float)(24 + (airspeed - 40) * 2.4f);
+                angleObjectiuGenericAgulla1 = 24 + (airspeed - 40) * 2.4f;
             }
             else if (airspeed > 100 && airspeed < 201)
             {
-                angleObjectiuGenericAgulla1 = (float)(168 + (airspeed - 100) * 1.6f);
+                angleObjectiuGenericAgulla1 = 168 + (airspeed - 100) * 1.6f;
             }
             else if (airspeed > 200)
             {
@@ -183,19 +183,19 @@ namespace SolvoRio.Models.VellaFen
             // 266. The needle is pinned at 322 from 400 up.
             if (airspeed < 81)
             {
-                angleObjectiuGeneric400Agulla1 = (float)(airspeed * 0.28f);
+                angleObjectiuGeneric400Agulla1 = airspeed * 0.28f;
             }
             else if (airspeed > 80 && airspeed < 241)
             {
-                angleObjectiuGeneric400Agulla1 = (float)(22.5f + (airspeed - 80) * 1.125f);
+                angleObjectiuGeneric400Agulla1 = 22.5f + (airspeed - 80) * 1.125f;
             }
             else if (airspeed > 240 && airspeed < 321)
             {
-                angleObjectiuGeneric400Agulla1 = (float)(204 + (airspeed - 240) * 0.725f);
+                angleObjectiuGeneric400Agulla1 = 204 + (airspeed - 240) * 0.725f;
             }
             else if (airspeed > 320 && airspeed < 401)
             {
-                angleObjectiuGeneric400Agulla1 = (float)(266 + (airspeed - 320) * 0.7f);
+                angleObjectiuGeneric400Agulla1 = 266 + (airspeed - 320) * 0.7f;
             }
             else if (airspeed > 399)
             {
@@ -206,19 +206,19 @@ namespace SolvoRio.Models.VellaFen
             // 202.5.
             if (airspeed < 121)
             {
-                angleObjectiuGeneric600Agulla1 = (float)(airspeed * 0.19f);
+                angleObjectiuGeneric600Agulla1 = airspeed * 0.19f;
             }
             else if (airspeed > 120 && airspeed < 361)
             {
-                angleObjectiuGeneric600Agulla1 = (float)(22.5f + (airspeed - 120) * 0.75f);
+                angleObjectiuGeneric600Agulla1 = 22.5f + (airspeed - 120) * 0.75f;
             }
             else if (airspeed > 360 && airspeed < 481)
             {
-                angleObjectiuGeneric600Agulla1 = (float)(204 + (airspeed - 360) * 0.52f);
+                angleObjectiuGeneric600Agulla1 = 204 + (airspeed - 360) * 0.52f;
             }
             else if (airspeed > 480 && airspeed < 601)
             {
-                angleObjectiuGeneric600Agulla1 = (float)(266 + (airspeed - 480) * 0.46f);
+                angleObjectiuGeneric600Agulla1 = 266 + (airspeed - 480) * 0.46f;
             }
             else if (airspeed > 599)
             {
@@ -230,15 +230,15 @@ namespace SolvoRio.Models.VellaFen
             // 260 gives 165 + 125 * 1.3 = 327.5.
             if (airspeed < 41)
             {
-                angleObjectiuBaron58Agulla1 = (float)(airspeed * 0.25f);
+                angleObjectiuBaron58Agulla1 = airspeed * 0.25f;
             }     
             else if (airspeed > 40 && airspeed < 135)
             {
-                angleObjectiuBaron58Agulla1 = (float)(10 + (airspeed - 40) * 1.69f);
+                angleObjectiuBaron58Agulla1 = 10 + (airspeed - 40) * 1.69f;
             }
             else if (airspeed > 135 && airspeed < 261)
             {
-                angleObjectiuBaron58Agulla1 = (float)(165 + (airspeed - 135) * 1.3f);
+                angleObjectiuBaron58Agulla1 = 165 + (airspeed - 135) * 1.3f;
             }
             else if (airspeed > 261)
             {
@@ -249,33 +249,33 @@ namespace SolvoRio.Models.VellaFen
             // 341.7; above that the needle is pinned at 345.
             if (airspeed <= 20)
             {
-                angleObjectiuEagletp92 = (float)(airspeed * 0.5f);
+                angleObjectiuEagletp92 = airspeed * 0.5f;
             }
             else if (airspeed > 20 && airspeed <= 40)
             {
-                angleObjectiuEagletp92 = (float)(10 + (airspeed - 20) * 1.83f);
+                angleObjectiuEagletp92 = 10 + (airspeed - 20) * 1.83f;
             }
             else if (airspeed > 40 && airspeed <= 159)
             {
-                angleObjectiuEagletp92 = (float)(46.6f + (airspeed - 40) * 2.48f);
+                angleObjectiuEagletp92 = 46.6f + (airspeed - 40) * 2.48f;
             }
             else if (airspeed > 159)
             {
-                angleObjectiuEagletp92 = (float)(345);
+                angleObjectiuEagletp92 = 345;
             }
 
             // The target starts at 0 above 35, so the needle drops from 7 to about 0 there. It
             // runs 2 degrees per unit up to 200, which gives 330.
             if (airspeed <= 35)
             {
-                angleObjectiuGrob115 = (float)(airspeed * 0.2f);
+                angleObjectiuGrob115 = airspeed * 0.2f;
             }
             else
             {
                 // This clamps the shared airspeed field itself, so it must stay the last block.
                 // Otherwise other faces, and test(), would see at most 200.
                 if (airspeed > 200) airspeed = 200;
-                angleObjectiuGrob115 = (float)((airspeed - 35) * 2);
+                angleObjectiuGrob115 = (airspeed - 35) * 2;
             }
             easing();
         }

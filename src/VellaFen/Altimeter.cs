@@ -57,24 +57,24 @@ namespace SolvoRio.Models.VellaFen
             angleObjectiuAgulla2 = altimeterResult/ 27.777779f;
             angleObjectiuAgulla3 = altimeterResult / 2.7777777f;
             //qnh
-            angleObjectiuQnh = (float)((altimeterQnhResult) / 16f);
+            angleObjectiuQnh = (altimeterQnhResult) / 16f;
             // hPa dial: 2 degrees per unit, 950 at 360; 1013 gives 360 - 126 = 234. Values above
             // about 1070 are clamped to 120.25 degrees, in both units.
-            angleObjectiuQnhHpa = (float)(360 - ((angleObjectiuQnh - 950) * 2));
+            angleObjectiuQnhHpa = 360 - ((angleObjectiuQnh - 950) * 2);
             if (angleObjectiuQnhHpa < 120.25) angleObjectiuQnhHpa = (float)120.25;
 
             switch (unitatActual)
             {
                 case Unitats.hpa:
-                    angleObjectiuQnhHpa = (float)(360 - ((angleObjectiuQnh - 950) * 2));
+                    angleObjectiuQnhHpa = 360 - ((angleObjectiuQnh - 950) * 2);
                     if (angleObjectiuQnhHpa < 120.25) angleObjectiuQnhHpa = (float)120.25;
                     break;
                 case Unitats.inHG:
                     // Converts to inches of mercury: 1013 * 0.02953 is about 29.91.
-                    angleObjectiuQnh = (float)(angleObjectiuQnh * 0.029529989f);
+                    angleObjectiuQnh = angleObjectiuQnh * 0.029529989f;
                     // 100 degrees per inch with 28.10 at 360; 29.91 gives 360 - 181 = 179. The
                     // result is then held between 19 and 367 degrees.
-                    angleObjectiuQnh = (float)(360 - ((angleObjectiuQnh - 28.100f) * 100));
+                    angleObjectiuQnh = 360 - ((angleObjectiuQnh - 28.100f) * 100);
                     if (angleObjectiuQnh > 367)
                     {
                         angleObjectiuQnh = 367;
@@ -95,18 +95,18 @@ namespace SolvoRio.Models.VellaFen
         private static void easing()
         {
             difAgulla1 = angleObjectiuAgulla1 - angleActualAgulla1;
-            angleActualAgulla1 = (float)(angleActualAgulla1 + (difAgulla1 / 2));
+            angleActualAgulla1 = angleActualAgulla1 + (difAgulla1 / 2);
             difAgulla2 = angleObjectiuAgulla2 - angleActualAgulla2;
-            angleActualAgulla2 = (float)(angleActualAgulla2 + (difAgulla2 / 2));
+            angleActualAgulla2 = angleActualAgulla2 + (difAgulla2 / 2);
             difAgulla3 = angleObjectiuAgulla3 - angleActualAgulla3;
-            angleActualAgulla3 = (float)(angleActualAgulla3 + (difAgulla3 / 2));
+            angleActualAgulla3 = angleActualAgulla3 + (difAgulla3 / 2);
 
             // angleActualQnh is eased even in hPa mode, where its target still holds the
             // unconverted value from the division by 16.
             difQnh = angleObjectiuQnh - angleActualQnh;
-            angleActualQnh = (float)(angleActualQnh + (difQnh / 4));
+            angleActualQnh = angleActualQnh + (difQnh / 4);
             difQnh = angleObjectiuQnhHpa - angleActualQnhHpa;
-            angleActualQnhHpa = (float)(angleActualQnhHpa + (difQnh / 4));
+            angleActualQnhHpa = angleActualQnhHpa + (difQnh / 4);
         }
 
         

@@ -77,7 +77,7 @@ namespace SolvoRio.Models.VellaFen
             // This is computed after the battery check, so the zero set there is always
             // overwritten. The King Air needle ignores battery state. raw/2^23 spans 0..1 over
             // 195°, starting at -105.
-            angleObjectiuFuelKingAirLeft = (float)((fuelLeftResult / 128f / 65536f) * 195f - 105f);
+            angleObjectiuFuelKingAirLeft = (fuelLeftResult / 128f / 65536f) * 195f - 105f;
 
 
             easing();

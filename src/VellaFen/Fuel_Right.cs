@@ -45,7 +45,7 @@ namespace SolvoRio.Models.VellaFen
             {
                 // With battery on, the needle runs from 3 to 76; e.g. a raw value of 4194304 gives
                 // 4194304 / 83886.08 = 50, times 0.73 plus 3 = 39.5.
-                fuelRightAgulla = (((double)fuelRightResult / 83886.08) * 0.73) + 3;
+                fuelRightAgulla = ((fuelRightResult / 83886.08) * 0.73) + 3;
                 if (fuelRightAgulla < 3) fuelRightAgulla = 3;
                 else if (fuelRightAgulla > 76) fuelRightAgulla = 76;
             }

@@ -109,11 +109,11 @@ namespace SolvoRio.Models.VellaFen
 			// Needle power needs both the battery and avionics readings to equal exactly 1.
 			batt = ((vor2BattResult == 1) && (vor2AvionicsResult == 1));
             //ground speed
-			groundSpeed = (int)((double)groundSpeedResult * 1.94384449 / 65536);
+			groundSpeed = (int)(groundSpeedResult * 1.94384449 / 65536);
 
             //HSI
             vor1Distance = (vor1Result / 10f).ToString("F1");
-            headingAngle = (double)(360 - headingResult);
+            headingAngle = 360 - headingResult;
 			// Integer division: the raw bug value is truncated to whole degrees before being added
 			// to the card angle, e.g. 16384 / 182 = 90.
 			apHeadingAngle = apHeadingResult / 182;
@@ -124,7 +124,7 @@ namespace SolvoRio.Models.VellaFen
 			
 			// The course arrow is drawn relative to the rotated card; the wrap below handles
 			// overflow past 360 only, not negative values.
-			obsAngle = (double)(headingAngle + obsResult);
+			obsAngle = headingAngle + obsResult;
 			//Correcció superant els 360 graus
 			int overflow = (int)(obsAngle / 360);
 			obsAngle = obsAngle - (360 * overflow);
@@ -169,17 +169,17 @@ namespace SolvoRio.Models.VellaFen
 			//Càlcul de la posició de la linia en x i les coordenades de la fletxa OBS.
 			if (angle != 0 & angle != 1.5707963267948966 & angle != 3.141592653589793 & angle != 4.71238898038469) {
 				if (angle > 0 & angle < 1.5707963267948966 || angle < -4.71238898038469 & angle > -6.283185307179586) {
-					posicioLiniaY = (double)posicioLinia * Math.Cos(angle);
-					posicioLiniaX = (double)posicioLinia * Math.Sin(angle);
+					posicioLiniaY = posicioLinia * Math.Cos(angle);
+					posicioLiniaX = posicioLinia * Math.Sin(angle);
 				} else if (angle > 1.5707963267948966 & angle < 3.141592653589793 || angle < -3.141592653589793 & angle > -4.71238898038469) {
-					posicioLiniaY = -((double)posicioLinia * Math.Sin(angle - 1.5707963267948966));
-					posicioLiniaX = (double)posicioLinia * Math.Cos(angle - 1.5707963267948966);
+					posicioLiniaY = -(posicioLinia * Math.Sin(angle - 1.5707963267948966));
+					posicioLiniaX = posicioLinia * Math.Cos(angle - 1.5707963267948966);
 				} else if (angle > 3.141592653589793 & angle < 4.71238898038469 || angle < -1.5707963267948966 & angle > -3.141592653589793) {
-					posicioLiniaY = (double)posicioLinia * Math.Cos(angle);
-					posicioLiniaX = (double)posicioLinia * Math.Sin(angle);
+					posicioLiniaY = posicioLinia * Math.Cos(angle);
+					posicioLiniaX = posicioLinia * Math.Sin(angle);
 				} else if (angle > 4.71238898038469 & angle < 6.283185307179586 || angle < 0 & angle > -1.5707963267948966) {
-					posicioLiniaY = (double)posicioLinia * Math.Sin(angle - 1.5707963267948966);
-					posicioLiniaX = (double)posicioLinia * Math.Cos(angle - 1.5707963267948966);
+					posicioLiniaY = posicioLinia * Math.Sin(angle - 1.5707963267948966);
+					posicioLiniaX = posicioLinia * Math.Cos(angle - 1.5707963267948966);
 					posicioLiniaY = -posicioLiniaY;
 				}
 			}

@@ -45,7 +45,7 @@ namespace SolvoRio.Models.VellaFen
 			angleObjectiuHeadingBrujola = (float)(360 - headingBrujolaResult);
 
 			//indicador heading
-			angleObjectiuHeadingIndicator = angleObjectiuHeadingBrujola + (float)((double)headingIndicatorResult * 0.0055);
+			angleObjectiuHeadingIndicator = angleObjectiuHeadingBrujola + (float)(headingIndicatorResult * 0.0055);
 
 			// Wraps into 0 to 360 so the shortest-path checks in easing see a comparable range.
 			if (angleObjectiuHeadingIndicator > 360) angleObjectiuHeadingIndicator -= 360;

@@ -104,7 +104,7 @@ namespace SolvoRio.Models.VellaFen
                 incrementPumpObjectiu = Anunciator.BoostPump == Anunciator.Estats.on ? -15 : 0;
                 // The float product is widened to double only after the float multiply. The
                 // tachometer term is negative, so more rpm moves the needle further from 0.
-                fuelPressAgulla = (double)(tachometerResult * -0.00714111f) + (double)incrementPumpActual;
+                fuelPressAgulla = (double)(tachometerResult * -0.00714111f) + incrementPumpActual;
             }
 
             switch (ct)
@@ -120,13 +120,13 @@ namespace SolvoRio.Models.VellaFen
                     if (PeltaFen.enganys)
                     {
                         incrementPumpObjectiu = Anunciator.BoostPump == Anunciator.Estats.on ? -15 : 0;
-                        fuelPressAgulla = (double)(tachometerResult * -0.00714111f) + (double)incrementPumpActual;
+                        fuelPressAgulla = (double)(tachometerResult * -0.00714111f) + incrementPumpActual;
                     }
                     else
                     {
                         // Divides in double. The default and MooneyBravo branches divide ints, so
                         // their results move in whole steps of 0x90.
-                        fuelPressAgulla = ((double)fuelPressResult / (double)0x120) * -17d;
+                        fuelPressAgulla = (fuelPressResult / (double)0x120) * -17d;
 
                         if (fuelPressAgulla < -170) fuelPressAgulla = -170;
                         else if (fuelPressAgulla > 0) fuelPressAgulla = 0;
@@ -152,7 +152,7 @@ namespace SolvoRio.Models.VellaFen
 
 
 
-                    fuelPressAgulla2 = ((double)fuelPressResult2 / (double)0x120) * -17d;
+                    fuelPressAgulla2 = (fuelPressResult2 / (double)0x120) * -17d;
 
                     if (fuelPressAgulla2 < -170) fuelPressAgulla2 = -170;
                     else if (fuelPressAgulla2 > 0) fuelPressAgulla2 = 0;
@@ -174,11 +174,11 @@ namespace SolvoRio.Models.VellaFen
 
                     // Multiplying by engineCombustionResult zeroes the needle when there is no
                     // combustion. Any other value scales the result.
-                    fuelPressAgulla = ((double)((tachometerResult+20000) * -0.00384111f) + (double)incrementPumpActual) * engineCombustionResult;
+                    fuelPressAgulla = ((double)((tachometerResult+20000) * -0.00384111f) + incrementPumpActual) * engineCombustionResult;
 
                     if (engineCombustionResult==0 && Anunciator.BoostPump == Anunciator.Estats.on)
                     {
-                        fuelPressAgulla = (double)((tachometerResult+20000) * -0.00384111f) + (double)incrementPumpActual;
+                        fuelPressAgulla = (double)((tachometerResult+20000) * -0.00384111f) + incrementPumpActual;
                         incrementPumpObjectiu = -10;
                     }
 
@@ -243,7 +243,7 @@ namespace SolvoRio.Models.VellaFen
 
             //Fuel Press agulles grob 115
 
-            angleObjectiuFuelPressGrob115 = (float)fuelPressResult / -16.941177f;
+            angleObjectiuFuelPressGrob115 = fuelPressResult / -16.941177f;
             // Piecewise scale: below 20 the angle is doubled, 20..60 is shifted by +20, and above
             // 60 it is fixed at 80. Example: 10 gives 20, 30 gives 50. Both pieces meet at 40 when
             // the input is 20.

@@ -70,7 +70,7 @@ namespace SolvoRio.Models.VellaFen
 
             if (batt)
             {
-                oilPressAgulla = (double)oilPressResult / 357.5;
+                oilPressAgulla = oilPressResult / 357.5;
                 oilTempAgulla = oilTempResult / 117.028f;
                 oilTempAgulla *= 1.8;//120+(kelvin*1.8)=temperatura en fahrenheit
                 oilTempAgulla += 32;//120+(kelvin*1.8)=temperatura en fahrenheit
@@ -103,7 +103,7 @@ namespace SolvoRio.Models.VellaFen
             oilTempGrob115Agulla -= 40f;
 
             //oil press
-            oilPressGrob115Agulla = (double)oilPressResult / 297.88;
+            oilPressGrob115Agulla = oilPressResult / 297.88;
             
 
             oilPressGrob115Agulla *= 0.66f;

@@ -71,7 +71,7 @@ namespace SolvoRio.Models.VellaFen
             if (batt)
             {
                 // Clamped to 0..80. Example: 14300 gives 40.
-                oilPressAgulla = (double)oilPressResult / 357.5;
+                oilPressAgulla = oilPressResult / 357.5;
 
                 if (oilPressAgulla > 80)
                 {
@@ -82,7 +82,7 @@ namespace SolvoRio.Models.VellaFen
                     oilPressAgulla = 0;
                 }
 
-                oilPressAgulla2 = (double)oilPressResult2 / 357.5;
+                oilPressAgulla2 = oilPressResult2 / 357.5;
 
                 if (oilPressAgulla2 > 80)
                 {
@@ -96,16 +96,16 @@ namespace SolvoRio.Models.VellaFen
 
                 // Reading decreases from 140. Example: 0x120 * 20 gives 120. With the battery off,
                 // both needles park at 140.
-                angleObjectiuA350OilPress = (float)oilPressA350Result / -(0x120) + (float)140;
-                angleObjectiuA350OilPress2 = (float)oilPressA350Result2 / -(0x120) + (float)140;
+                angleObjectiuA350OilPress = (float)oilPressA350Result / -(0x120) + 140;
+                angleObjectiuA350OilPress2 = (float)oilPressA350Result2 / -(0x120) + 140;
             }
             else if (!batt)
             {
                 oilPressAgulla = 0;
                 oilPressAgulla2 = 0;
 
-                angleObjectiuA350OilPress = (float)140;
-                angleObjectiuA350OilPress2 = (float)140;
+                angleObjectiuA350OilPress = 140;
+                angleObjectiuA350OilPress2 = 140;
             }
 
             angleObjectiuOilPress = (float)oilPressAgulla;

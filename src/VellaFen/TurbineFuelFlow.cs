@@ -51,12 +51,12 @@ namespace SolvoRio.Models.VellaFen
             
             
             // Generic needles start at 118 and are capped at 370. Example: 100 gives 149.
-            angleObjectiuAgulla1 = (double)TurbineFuelFlowResult1 * 0.31f + 118;
-            angleObjectiuAgulla2 = (double)TurbineFuelFlowResult2 * 0.31f + 118;
+            angleObjectiuAgulla1 = TurbineFuelFlowResult1 * 0.31f + 118;
+            angleObjectiuAgulla2 = TurbineFuelFlowResult2 * 0.31f + 118;
 
             // The C90 needles use an offset of 110 and have no upper cap.
-            angleObjectiuAgullaC90_L = (double)TurbineFuelFlowResult1 * 0.31f + 110;
-            angleObjectiuAgullaC90_R = (double)TurbineFuelFlowResult2 * 0.31f + 110;
+            angleObjectiuAgullaC90_L = TurbineFuelFlowResult1 * 0.31f + 110;
+            angleObjectiuAgullaC90_R = TurbineFuelFlowResult2 * 0.31f + 110;
 
             if (angleObjectiuAgulla1 > 370) angleObjectiuAgulla1 = 370;
             if (angleObjectiuAgulla2 > 370) angleObjectiuAgulla2 = 370;

@@ -34,7 +34,7 @@ namespace SolvoRio.Models.VellaFen
         public static void updatePositions()
         {
             // 458.67 is removed from the raw reading before the scale is applied.
-            turbo = (double)(turboResult - (458.67));
+            turbo = turboResult - (458.67);
 
             // Values below 1300 rest the needle at -130 degrees.
             if (turbo < 1300) turbo = 1300;

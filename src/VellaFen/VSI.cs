@@ -163,8 +163,8 @@ namespace SolvoRio.Models.VellaFen
             #region 40, 60
             if (vsiResult2 >= 0 & vsiResult2 <= 500)
             {
-                angleObjectiuVsi40 = (float)(vsiResult2) * 0.07f;
-                angleObjectiuVsi60 = (float)(vsiResult2) * 0.07f;
+                angleObjectiuVsi40 = vsiResult2 * 0.07f;
+                angleObjectiuVsi60 = vsiResult2 * 0.07f;
             }
             else if (vsiResult2 > 500 & vsiResult2 <= 1000)
             {
@@ -186,8 +186,8 @@ namespace SolvoRio.Models.VellaFen
 
             if (vsiResult2 < 0 & vsiResult2 >= -500)
             {
-                angleObjectiuVsi40 = (float)(vsiResult2) * 0.07f;
-                angleObjectiuVsi60 = (float)(vsiResult2) * 0.07f;
+                angleObjectiuVsi40 = vsiResult2 * 0.07f;
+                angleObjectiuVsi60 = vsiResult2 * 0.07f;
             }
             else if (vsiResult2 < -500 & vsiResult2 >= -1000)
             {

@@ -177,14 +177,14 @@ namespace SolvoRio.Models.Xplane
                 }
                 else if (this.offset == 1892)
                 {
-                    return BitConverter.GetBytes((int)1);
+                    return BitConverter.GetBytes(1);
                 }
                 else if (this.offset == 1980)
                 {
-                    return BitConverter.GetBytes((int)1);
+                    return BitConverter.GetBytes(1);
                 }
                 else
-                    return BitConverter.GetBytes((float)0.0f);
+                    return BitConverter.GetBytes(0.0f);
             }
 
             switch (this.PreparType)
@@ -395,7 +395,6 @@ namespace SolvoRio.Models.Xplane
             if (rrefCreated == false)
             {
                 byte[] name = Encoding.ASCII.GetBytes(this.name);
-                byte[] index = BitConverter.GetBytes(this.index);
 
                 xPlaneRREF[0] = 67;            //C
                 xPlaneRREF[1] = 77;            //M

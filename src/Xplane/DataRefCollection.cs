@@ -369,10 +369,8 @@ namespace SolvoRio.Models.Xplane
         /// </summary>
         public static byte[] createCMND(string command)
         {
-            byte[] xplaneVariableBytes = new byte[256];
+            byte[] xplaneVariableBytes = Encoding.ASCII.GetBytes(command);
             byte[] buffer = new byte[509];
-
-            xplaneVariableBytes = Encoding.ASCII.GetBytes(command);
 
             buffer[0] = 67; //C
             buffer[1] = 77; //M
@@ -389,10 +387,8 @@ namespace SolvoRio.Models.Xplane
         /// </summary>
         public static byte[] createDREF(string dref, byte[] bytesToWrite)
         {
-            byte[] xplaneVariableBytes = new byte[256];
+            byte[] xplaneVariableBytes = Encoding.ASCII.GetBytes(dref);
             byte[] buffer = new byte[509];
-
-            xplaneVariableBytes = Encoding.ASCII.GetBytes(dref);
 
             // Header Packet
             buffer[0] = 68; //D
@@ -413,10 +409,8 @@ namespace SolvoRio.Models.Xplane
         /// </summary>
         public static byte[] createDREFFull(string dref, byte[] bytesToWrite)
         {
-            byte[] xplaneVariableBytes = new byte[256];
+            byte[] xplaneVariableBytes = Encoding.ASCII.GetBytes(dref);
             byte[] buffer = new byte[509];
-
-            xplaneVariableBytes = Encoding.ASCII.GetBytes(dref);
 
             // Header Packet
             buffer[0] = 68; //D

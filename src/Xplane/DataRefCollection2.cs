@@ -298,10 +298,9 @@ namespace SolvoRio.Models.Xplane
         //Create a byte array to send to XPlane, when the values comes from the hardware      
         public static byte[] createCMND(string command)
         {
-            byte[] charArray = new byte[256];
+            byte[] charArray = Encoding.ASCII.GetBytes(command);
             byte[] outputPacket = new byte[5 + 8 * 63];
 
-            charArray = Encoding.ASCII.GetBytes(command);
             outputPacket[0] = 67;            //C
             outputPacket[1] = 77;            //M
             outputPacket[2] = 78;            //N
@@ -318,10 +317,9 @@ namespace SolvoRio.Models.Xplane
         /// </summary>
         public static byte[] createDREF(string dref, byte[] bytesToWrite)
         {
-            byte[] charArray = new byte[256];
+            byte[] charArray = Encoding.ASCII.GetBytes(dref);
             byte[] outputPacket = new byte[5 + 8 * 63];
 
-            charArray = Encoding.ASCII.GetBytes(dref);
             outputPacket[0] = 68;            //D
             outputPacket[1] = 82;            //R
             outputPacket[2] = 69;            //E

@@ -155,7 +155,6 @@ namespace SolvoRio.Network.v20
         {
             Byte[] buffer = new byte[data.Length + 5];
             Byte[] offsetBuffer = BitConverter.GetBytes(offset);
-            Byte[] token = new byte[2];
 
             buffer[0] = 2; /* type packet */
             Array.Copy(offsetBuffer, 0, buffer, 3, offsetBuffer.Length);
