@@ -228,14 +228,14 @@ namespace SolvoRio
             Write(offset, tempdata);
         }
 
-        public static byte[] Read(int offset, int lenght)
+        public static byte[] Read(int offset, int length)
         {
             lock (thisLock)
             {
                 if (initialized)
                 {
-                    byte[] b = new byte[lenght];
-                    System.Array.Copy(PeltaFenRegistry, offset + padding, b, 0, lenght);
+                    byte[] b = new byte[length];
+                    System.Array.Copy(PeltaFenRegistry, offset + padding, b, 0, length);
                     return b;
                 }
                 else

@@ -315,7 +315,7 @@ namespace SolvoRio.Models.VellaFen
             difKA350Agulla1 = angleObjectiuKA350Agulla1 - angleActualKA350Agulla1;
             angleActualKA350Agulla1 = angleActualKA350Agulla1 + difKA350Agulla1 / 8;
 
-            // Radian copies are refreshed after every step. The face at line 625 has none.
+            // Radian copies are refreshed after every step. The KA350 face has none.
             angleActualMooneyAgulla1Rad = MathHelper.ToRadians(angleActualMooneyAgulla1);
             angleActualCessna172Agulla1Rad = MathHelper.ToRadians(angleActualCessna172Agulla1);
             angleActualCessna182Agulla1Rad = MathHelper.ToRadians(angleActualCessna182Agulla1);

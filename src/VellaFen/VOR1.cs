@@ -46,7 +46,7 @@ namespace SolvoRio.Models.VellaFen
         public static float angleActualVor1Obs = 0;
         private static float difVor1Obs = 0;
 
-        private static float angleActualBank_Temp = 0;
+        private static float angleActualVor1Obs_Temp = 0;
 
         public static bool banderaGdiVor1 = true;
 
@@ -173,18 +173,18 @@ namespace SolvoRio.Models.VellaFen
                 difVor1Obs = angleObjectiuVor1Obs - angleActualVor1Obs;
             }
             // The card moves a quarter of the difference per call and is then wrapped into 0..360.
-            angleActualBank_Temp += difVor1Obs / 4;
+            angleActualVor1Obs_Temp += difVor1Obs / 4;
 
-            if (angleActualBank_Temp > 360)
+            if (angleActualVor1Obs_Temp > 360)
             {
-                angleActualBank_Temp -= 360;
+                angleActualVor1Obs_Temp -= 360;
             }
-            else if (angleActualBank_Temp < 0)
+            else if (angleActualVor1Obs_Temp < 0)
             {
-                angleActualBank_Temp = 360 + angleActualBank_Temp;
+                angleActualVor1Obs_Temp = 360 + angleActualVor1Obs_Temp;
             }
 
-            angleActualVor1Obs = angleActualBank_Temp;
+            angleActualVor1Obs = angleActualVor1Obs_Temp;
         }
 
         #endregion

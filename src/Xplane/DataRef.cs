@@ -171,9 +171,9 @@ namespace SolvoRio.Models.Xplane
                     // Scale derived from another offset's value, e.g. a value of 1000 gives 16383
                     // / 1000 = 16 as an int. A zero value, before the simulator has sent it, gives
                     // 0.
-                    float maxCargoWeithEmpty = DataRefCollection.getValueByOffset(15352);
+                    float maxCargoWeightEmpty = DataRefCollection.getValueByOffset(15352);
 
-                    return BitConverter.GetBytes(maxCargoWeithEmpty == 0 ? 0 : (int)(16383.0f / maxCargoWeithEmpty));
+                    return BitConverter.GetBytes(maxCargoWeightEmpty == 0 ? 0 : (int)(16383.0f / maxCargoWeightEmpty));
                 }
                 else if (this.offset == 1892)
                 {

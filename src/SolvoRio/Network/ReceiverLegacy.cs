@@ -48,12 +48,12 @@ namespace SolvoRio.Network
                 IPEndPoint ipEndPoint = new IPEndPoint(IPAddress.Any, listenPort);
                 Byte[] receiveBytes = udpListen.EndReceive(ar, ref ipEndPoint);
 
-                String offset = Encoding.ASCII.GetString(receiveBytes);
+                String packet = Encoding.ASCII.GetString(receiveBytes);
 
-                String[] datePack = offset.Split('!');
+                String[] dataPack = packet.Split('!');
 
                 Legacy.FsuipcVar fsuipcVarPacket = new Legacy.FsuipcVar();
-                fsuipcVarPacket.populate(datePack[1]);
+                fsuipcVarPacket.populate(dataPack[1]);
 
                 /* Write data package to PeltaFen */
                 PeltaFen.Write(fsuipcVarPacket.getOffset(), fsuipcVarPacket.resultShort);

@@ -21,16 +21,16 @@ namespace SolvoRio.Network.v20
         private static int listenPortInstruccions = 44090;
         private static bool running = true;
 
-        private static byte[] substribeStream;
+        private static byte[] subscribeStream;
 
         private static byte[] offsetByte = new Byte[2];
         private static System.Timers.Timer timeoutConnection;
         private static IPEndPoint ipHub = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 43000);
 
 
-        public static void start(Byte[] substribeStream, int port = 44088)
+        public static void start(Byte[] subscribeStream, int port = 44088)
         {
-            JalveVan.substribeStream = substribeStream;
+            JalveVan.subscribeStream = subscribeStream;
             listenPort = port;
             running = true;
             udpListen = new UdpClient(listenPort);
@@ -48,7 +48,7 @@ namespace SolvoRio.Network.v20
 
         public static void updateSubscription()
         {
-            udpSend.Send(substribeStream, substribeStream.Length, ipHub);
+            udpSend.Send(subscribeStream, subscribeStream.Length, ipHub);
         }
 
         public static void stop()
