@@ -1,8 +1,8 @@
 namespace SolvoRio
 {
     /// <summary>
-    /// Controls written to X-Plane by DataRefCollection2.getXPlanePacketToWriteExceptions; each value is
-    /// the case number that DataRefCollection.getXPlanePacketToWriteExceptions uses for the same dataref.
+    /// Controls written to X-Plane by getXPlanePacketToWriteExceptions in DataRefCollection and
+    /// DataRefCollection2; each value is the index that both use for the same dataref.
     /// </summary>
     public enum ExceptionIndex
     {

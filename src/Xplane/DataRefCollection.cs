@@ -116,63 +116,63 @@ namespace SolvoRio.Models.Xplane
             {
                 #region "DataFile Data"
 
-                case 0:
+                case (int)SolvoRio.ExceptionIndex.BeaconON:
                     //BEACON LIGHTS ON BIT 1
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/beacon_lights_on");
                     Array.Copy(BitConverter.GetBytes(((bytesToWrite[0] & 0x02) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
                     break;
 
-                case 1:
+                case (int)SolvoRio.ExceptionIndex.LandingLightsON:
                     //LANDING LIGHTS BIT 2
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/landing_lights_on");
                     Array.Copy(BitConverter.GetBytes(((bytesToWrite[0] & 0x04) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
                     break;
 
-                case 2:
+                case (int)SolvoRio.ExceptionIndex.TaxiLightsON:
                     //TAXI LIGHTS BIT 3
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/taxi_light_on");
                     Array.Copy(BitConverter.GetBytes(((bytesToWrite[0] & 0x08) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
                     break;
 
-                case 3:
+                case (int)SolvoRio.ExceptionIndex.NavLightsON:
                     //NAV LIGHntS BIT 0
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/nav_lights_on");
                     Array.Copy(BitConverter.GetBytes(((bytesToWrite[0] & 0x01) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
                     break;
 
-                case 4:
+                case (int)SolvoRio.ExceptionIndex.StrobeLightsON:
                     //STROBE LIGHTS BIT 4
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/strobe_lights_on");
                     Array.Copy(BitConverter.GetBytes(((bytesToWrite[0] & 0x10) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
                     break;
 
-                case 5:
+                case (int)SolvoRio.ExceptionIndex.FlapHandle:
                     //FLAPS SEEN AS 3 INT TO FLOAT
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/controls/flap_ratio");
                     // A raw short of 16383 maps to a ratio of 1.0, and 8191 maps to about 0.5.
                     Array.Copy(BitConverter.GetBytes(BitConverter.ToInt16(bytesToWrite, 0) / 16383.0F), 0, buffer, 5, 4);
                     break;
 
-                case 6:
+                case (int)SolvoRio.ExceptionIndex.ElevatorTrim:
                     //TRIM1 SEEN AS 2 INT TO FLOAT
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/controls/elevator_trim");
                     // Trims divide by 16383 as flaps do, so a raw value of 16383 gives exactly 1.0.
                     Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16383.0F)), 0, buffer, 5, 4);
                     break;
 
-                case 7:
+                case (int)SolvoRio.ExceptionIndex.RudderTrim:
                     //TRIM2 SEEN AS 2 INT TO FLOAT
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/controls/rudder_trim");
                     Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16383.0F)), 0, buffer, 5, 4);
                     break;
 
-                case 8:
+                case (int)SolvoRio.ExceptionIndex.AileronTrim:
                     //TRIM3 SEEN AS 2 INT TO FLOAT
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/controls/aileron_trim");
                     Array.Copy(BitConverter.GetBytes((float)(BitConverter.ToInt16(bytesToWrite, 0) / 16383.0F)), 0, buffer, 5, 4);
                     break;
 
-                case 9:
+                case (int)SolvoRio.ExceptionIndex.APHeading:
                     //Commands to HSI
                     //Range:
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/heading");
@@ -184,7 +184,7 @@ namespace SolvoRio.Models.Xplane
                     Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
                     return buffer;
 
-                case 10:
+                case (int)SolvoRio.ExceptionIndex.APNAVOn:
                     //Mode:
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/NAV");
                     buffer[0] = 67; //C
@@ -195,7 +195,7 @@ namespace SolvoRio.Models.Xplane
                     Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
                     return buffer;
 
-                case 11:
+                case (int)SolvoRio.ExceptionIndex.APAprroch:
                     //Heading:
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/approach");
                     buffer[0] = 67; //C
@@ -209,7 +209,7 @@ namespace SolvoRio.Models.Xplane
 
                 #region "RadioPanel"
 
-                case 12:
+                case (int)SolvoRio.ExceptionIndex.RadioStackCommOne:
                     //COM1 - RADIO_TX_COM1 1 BIT // TICK 75Hz
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_selection_com1");
                     // COM1 is selected when bit 0x80 is set, or when bits 0x40 and 0x20 are both
@@ -220,7 +220,7 @@ namespace SolvoRio.Models.Xplane
                         0, buffer, 5, 4);
                     break;
 
-                case 13:
+                case (int)SolvoRio.ExceptionIndex.RadioStackCommTwo:
                     //COM2 - RADIO_TX_COM1 1 BIT // TICK 75Hz
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_selection_com2");
                     Array.Copy(BitConverter.GetBytes(
@@ -229,40 +229,40 @@ namespace SolvoRio.Models.Xplane
                         0, buffer, 5, 4);
                     break;
 
-                // The 0 case returns a DREF header with no name and a zero value.
-                case 14:
+                // This case returns a DREF header with no name and a zero value.
+                case (int)SolvoRio.ExceptionIndex.RadioStackOrNAV:
                     //PAN - MIC_CB_INT 1 BIT // TICK 75Hz
                     break;
 
-                case 15:
+                case (int)SolvoRio.ExceptionIndex.RadioStackNavOne:
                     //VOR1 - RADIO_TX_VOR1 1 BIT // TICK 75Hz
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_selection_nav1");
                     Array.Copy(BitConverter.GetBytes(
                         ((bytesToWrite[0] & 0x10) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
                     break;
 
-                case 16:
+                case (int)SolvoRio.ExceptionIndex.RadioStackNavTwo:
                     //VOR2 - RADIO_TX_VOR2 1 BIT // TICK 75Hz
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_selection_nav2");
                     Array.Copy(BitConverter.GetBytes(
                         ((bytesToWrite[0] & 0x08) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
                     break;
 
-                case 17:
+                case (int)SolvoRio.ExceptionIndex.RadioStackMarker:
                     //MAR - RADIO_TX_MARKER 1 BIT // TICK 75Hz
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_marker_enabled");
                     Array.Copy(BitConverter.GetBytes(
                         ((bytesToWrite[0] & 0x04) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
                     break;
 
-                case 18:
+                case (int)SolvoRio.ExceptionIndex.RadioStackDME:
                     //ILS - RADIO_TX_DME 1 BIT // TICK 75Hz
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_dme_enabled");
                     Array.Copy(BitConverter.GetBytes(
                         ((bytesToWrite[0] & 0x02) > 0) ? 1.0F : 0), 0, buffer, 5, 4);
                     break;
 
-                case 19:
+                case (int)SolvoRio.ExceptionIndex.RadioStackADF:
                     //ADF - RADIO_TX_ADF 1 BIT // TICK 75Hz
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/radios/actuators/audio_selection_adf1");
                     Array.Copy(BitConverter.GetBytes(
@@ -273,7 +273,7 @@ namespace SolvoRio.Models.Xplane
 
                 #region "Potenciometers"
 
-                case 20:
+                case (int)SolvoRio.ExceptionIndex.SyncGyro:
                     //Padrão -> heading & 360 (eixo)
                     heading = BitConverter.ToDouble(bytesToWrite, 0);
                     // headingAnt is a static shared by all callers, so calls from more than one
@@ -293,21 +293,21 @@ namespace SolvoRio.Models.Xplane
                     Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
                     return buffer;
 
-                case 21:
+                case (int)SolvoRio.ExceptionIndex.BatCrossTie:
                     //TRIM4
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit2/electrical/cross_tie");
                     // The raw byte is sent as its float value, so 1 becomes 1.0F.
                     Array.Copy(BitConverter.GetBytes(((float)bytesToWrite[0])), 0, buffer, 5, 4);
                     break;
 
-                case 22:
+                case (int)SolvoRio.ExceptionIndex.AvionicsOn:
                     //TRIM5
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/cockpit/electrical/avionics_on");
                     Array.Copy(BitConverter.GetBytes(((float)bytesToWrite[0])), 0, buffer, 5, 4);
                     break;
 
 
-                case 23:
+                case (int)SolvoRio.ExceptionIndex.APArm:
                     //Padrão Push-Button -> altitude_arm
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/altitude_arm");
                     buffer[0] = 67; //C
@@ -318,7 +318,7 @@ namespace SolvoRio.Models.Xplane
                     Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
                     return buffer;
                     
-                case 24:
+                case (int)SolvoRio.ExceptionIndex.APAltVs:
                     //Padrão Push-Button e Push-Really -> ALT & VS
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/alt_vs");
                     buffer[0] = 67; //C
@@ -329,7 +329,7 @@ namespace SolvoRio.Models.Xplane
                     Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
                     return buffer;
 
-                case 25:
+                case (int)SolvoRio.ExceptionIndex.APAlt:
                     //Padrão Push-Button e Push-Really -> AP
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("sim/autopilot/altitude_hold");
                     buffer[0] = 67; //C
@@ -340,7 +340,7 @@ namespace SolvoRio.Models.Xplane
                     Array.Copy(xplaneVariableBytes, 0, buffer, 5, xplaneVariableBytes.Length);
                     return buffer;
 
-                case 26:
+                case (int)SolvoRio.ExceptionIndex.PFDSW:
                     //Padrão Push-Button -> Avionics c90
                     xplaneVariableBytes = Encoding.ASCII.GetBytes("laminar/c90/avionics/switch/EFIS_power");
                     buffer[0] = 67; //C
